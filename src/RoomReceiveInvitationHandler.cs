@@ -33,7 +33,7 @@ public class RoomReceiveInvitationHandler : IMessageHandler {
 			// GetEnterRoomLack is called again, so FightConditions is rebuilt at answer time.
 			switch(GetEnterRoomLack())
 			{
-			case (EnterRoomLack.None):
+			case (EnterRoomLack.NoLack):
 				RoomModule.Instance().EnterFriendRoom();
 				RoomEnterRoomHandler.enterFriendRoomDele = new RoomEnterRoomHandler.EnterFriendRoomDele(this.EnterFriendRoomSuccess);
 				break;

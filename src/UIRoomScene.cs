@@ -149,7 +149,7 @@ public class UIRoomScene : AbsUIWindow
                 clockStatus.Close();
             }
         }
-        else if(RoomModule.Instance().GetMyself().Status == PlayerStatus.NoPrepare && !RoomModule.Instance().AmIHost() && !RoomModule.Instance().DataHasClear()) {
+        else if(RoomModule.Instance().GetMyself().Status == PlayerStatus.Preparing && !RoomModule.Instance().AmIHost() && !RoomModule.Instance().DataHasClear()) {
                 clockStatus.ShowClockNum(preRegistTime - Utility.GetCurSystemTime());
         }
         else {
@@ -183,7 +183,7 @@ public class UIRoomScene : AbsUIWindow
         }
         else {
             PlayerStatus status = RoomModule.Instance().GetMyself().Status;
-            if(status == PlayerStatus.NoPrepare) {
+            if(status == PlayerStatus.Preparing) {
                 UpdateStartGameBtn(true, prepareText);
                 RoomRegistTime();
             }
@@ -211,7 +211,7 @@ public class UIRoomScene : AbsUIWindow
         else {
             LogModule.LogAssert(RoomModule.Instance().GetMyself() != null, "im click the readyBtn,my playerIntroDTO is null");
             PlayerStatus status = RoomModule.Instance().GetMyself().Status;
-            if(status == PlayerStatus.NoPrepare) {
+            if(status == PlayerStatus.Preparing) {
                 RoomModule.Instance().PrepareFight();
             }
             else if(status == PlayerStatus.Ready) {
@@ -399,7 +399,7 @@ public class UIRoomScene : AbsUIWindow
             }
         }
         else {
-            if(RoomModule.Instance().GetMyself().Status == PlayerStatus.NoPrepare) {
+            if(RoomModule.Instance().GetMyself().Status == PlayerStatus.Preparing) {
                 RoomUnRegistTime();
             }
         }

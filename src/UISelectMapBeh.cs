@@ -126,9 +126,8 @@ public class UISelectMapBeh : MonoBehaviour {
                 RoomModule.Instance().mapID=config.Config.Instance().GetFightingBattleConfig(fightid).MapList[0];
                 break;
             case MapType.Random:
-			// The int Range excludes the max, so the last MapList entry is never picked; a list
-			// with one entry always gives 0.
-			int num = Random.Range(0,config.Config.Instance().GetFightingBattleConfig(fightid).MapList.Count-1);
+			// The int Range excludes the max, so any MapList entry can be picked.
+			int num = Random.Range(0,config.Config.Instance().GetFightingBattleConfig(fightid).MapList.Count);
 			RoomModule.Instance().mapID=config.Config.Instance().GetFightingBattleConfig(fightid).MapList[num];
                 break;
         }

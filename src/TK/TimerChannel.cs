@@ -74,6 +74,7 @@ namespace TK
                 {
                     internalChannel.SendContent(content);
                 }
+                waitingContents.Clear();
             }
         }
     }

@@ -66,7 +66,7 @@ namespace YAMP
                     // the function's own exception type on to callers.
                     return method.Invoke(this, arguments) as Value;
                 }
-                catch (Exception ex)
+                catch (TargetInvocationException ex)
                 {
                     throw ex.InnerException;
                 }

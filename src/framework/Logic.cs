@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using protocol;
+using zillionaire.module.login;
+
+/// <summary>
+/// Hands each message to the handler registered for its type: server messages wrapped in a
+/// ReceiverMessage, local messages as they are.
+/// </summary>
+public class Logic
+{
+    private static Logic instance;
+    private readonly Dictionary<Type, IMessageHandler> handlers = new Dictionary<Type, IMessageHandler>();
+
+    public static Logic Instance()
+    {
+        if (instance == null)
+        {
+            instance = new Logic();
+        }
+        return instance;
+    }
+
+    private Logic()
+    {
+        handlers[typeof(LoginRsp)] = new LoginRspHandler();
+        handlers[typeof(LoadUserInfoRsp)] = new LoadUserInfoRspHandler();
+        handlers[typeof(S2CLoadUserOtherInfo)] = new S2CLoadUserOtherInfoRspHandler();
+        handlers[typeof(S2CCreateRoom)] = new RoomCreateHandler();
+        handlers[typeof(S2CEnterRoom)] = new RoomEnterRoomHandler();
+        // RoomReceiveInviteHandle reads it too; this one also clears the pending friend-room callback.
+        handlers[typeof(S2CEnterFriendGame)] = new RoomEnterInvitationRoomHandle();
+        handlers[typeof(S2CNewPlayerEnterRoom)] = new RoomNewPlayerEnterRoomHandler();
+        handlers[typeof(S2CRoomIntroInfo)] = new RoomSyncIntroHandle();
+        handlers[typeof(S2CUnLockPosition)] = new RoomUnlockPositionHandler();
+        handlers[typeof(S2CPrepareGame)] = new RoomPrepareFightHandler();
+        handlers[typeof(S2CCancelPrepareGame)] = new RoomCancelPrepareFightHandler();
+        handlers[typeof(S2CStartFight)] = new RoomStartFightHandler();
+        handlers[typeof(S2CQuitRoom)] = new RoomQuitRoomHandler();
+        handlers[typeof(S2CRoomChat)] = new RoomChatHandler();
+        handlers[typeof(S2CBuyTicket)] = new BuyTicketRspHandler();
+        handlers[typeof(S2CGetChanceCard)] = new RoomGetChanceCardHandle();
+        handlers[typeof(S2CGetFriendStatus)] = new RoomGetOnLineFriendsHandler();
+        handlers[typeof(S2CFriendGameInvite)] = new RoomReceiveInvitationHandler();
+        handlers[typeof(AddFriendRsp)] = new AddFriendRspHandler();
+        handlers[typeof(RoomSceneLoadDoneMessage)] = new RoomSceneLoadDoneHandler();
+    }
+
+    /// <summary>
+    /// Dispatches a local message at once.
+    /// </summary>
+    public void SendMessage(AbsMessage message)
+    {
+        handlers[message.GetType()].HandleMessage(message);
+    }
+
+    /// <summary>
+    /// Dispatches a message received from the server.
+    /// </summary>
+    public void OnReceive(object protocolMessage)
+    {
+        IMessageHandler handler;
+        if (handlers.TryGetValue(protocolMessage.GetType(), out handler))
+        {
+            handler.HandleMessage(new ReceiverMessage(protocolMessage));
+        }
+        else
+        {
+            LogModule.Log("No handler for " + protocolMessage.GetType().Name);
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using UnityEngine;
+using zillionaire.common;
+
+/// <summary>
+/// The first scene's object: the server connection, scene loading and music. Each frame it hands
+/// the server's messages to Logic and runs the timers.
+/// </summary>
+public class GameBeh : MonoBehaviour
+{
+    private static GameBeh instance;
+
+    public string ServerIP;
+    public int ServerPort;
+    public bool isIP;
+    public string ClientVersion = "1.0.0";
+    public string Source = "standalone";
+
+    /// <summary>
+    /// The last scene asked for (scenes are not part of this client).
+    /// </summary>
+    public string LoadedLevel;
+    public string MusicName;
+
+    public static GameBeh Instance()
+    {
+        return instance;
+    }
+
+    /// <summary>
+    /// The server address comes from env ZILLIONAIRE_SERVER ("host:port"), else this machine.
+    /// </summary>
+    void Awake()
+    {
+        instance = this;
+        string[] server = (Environment.GetEnvironmentVariable("ZILLIONAIRE_SERVER") ?? "127.0.0.1:8083").Split(':');
+        ServerIP = server[0];
+        ServerPort = server.Length > 1 ? int.Parse(server[1]) : 8083;
+    }
+
+    void Update()
+    {
+        Net.Instance().DispatchMessages();
+        TimerModule.Instance().Update();
+    }
+
+    /// <summary>
+    /// Connects to the server and sends the login with the name and password in MySelfDAO.
+    /// </summary>
+    public void StartConnection()
+    {
+        Net.Instance().Connect(ServerIP, ServerPort);
+        SelfDAO self = DataModule.Instance().MySelfDAO;
+        Net.Instance().SendChannelMessage(new protocol.LoginReq { UserName = self.UserName, Password = self.Pwd }, protocol.LoginReq.GetProtocolType());
+    }
+
+    public void LoadLevel(string sceneName)
+    {
+        LoadedLevel = sceneName;
+        LogModule.Log("Load level: " + sceneName);
+    }
+
+    public void PlayMainBackgroundMusic(string musicName, bool loop)
+    {
+        MusicName = musicName;
+        LogModule.Log("Play music: " + musicName);
+    }
+}

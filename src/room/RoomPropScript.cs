@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The props part of a room window.
+/// </summary>
+public class RoomPropScript : MonoBehaviour
+{
+}

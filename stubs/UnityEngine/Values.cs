@@ -1,0 +1,76 @@
+// Unity engine stand-in: value types and math (Vector3, Rect, Color, Mathf, Random).
+using System;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// A point or size in 3D. == is Unity's approximate compare.
+    /// </summary>
+    public struct Vector3
+    {
+        public float x, y, z;
+
+        public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public Vector3(float x, float y) : this(x, y, 0f) { }
+
+        public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
+        public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
+
+        public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+        public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+
+        /// <summary>Equal when the squared distance is under 1e-10, as in Unity.</summary>
+        public static bool operator ==(Vector3 a, Vector3 b)
+        {
+            Vector3 d = a - b;
+            return d.x * d.x + d.y * d.y + d.z * d.z < 9.99999944E-11f;
+        }
+
+        public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
+
+        public override bool Equals(object other) { return other is Vector3 v && x == v.x && y == v.y && z == v.z; }
+        public override int GetHashCode() { return HashCode.Combine(x, y, z); }
+        public override string ToString()
+        {
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
+        }
+    }
+
+    /// <summary>A rectangle.</summary>
+    public struct Rect
+    {
+        public float x, y, width, height;
+
+        public Rect(float left, float top, float width, float height) { x = left; y = top; this.width = width; this.height = height; }
+    }
+
+    /// <summary>A colour with alpha, components 0..1.</summary>
+    public struct Color
+    {
+        public float r, g, b, a;
+
+        public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+    }
+
+    /// <summary>Math helpers.</summary>
+    public static class Mathf
+    {
+        /// <summary>Rounds to the nearest integer; halves go to the even one.</summary>
+        public static int RoundToInt(float f) { return (int)Math.Round(f); }
+    }
+
+    /// <summary>Random numbers.</summary>
+    public static class Random
+    {
+        private static System.Random rng = new System.Random();
+
+        /// <summary>Restarts the sequence from this seed.</summary>
+        public static int seed { set { rng = new System.Random(value); } }
+
+        /// <summary>An integer from min up to, but not including, max (min when max &lt;= min).</summary>
+        public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }
+
+        /// <summary>A float from min to max, both included.</summary>
+        public static float Range(float min, float max) { return min + (max - min) * (float)rng.NextDouble(); }
+    }
+}

@@ -11,6 +11,7 @@ public class Logic
 {
     private static Logic instance;
     private readonly Dictionary<Type, IMessageHandler> handlers = new Dictionary<Type, IMessageHandler>();
+    private readonly Queue<AbsMessage> localMessages = new Queue<AbsMessage>();
 
     public static Logic Instance()
     {
@@ -47,11 +48,23 @@ public class Logic
     }
 
     /// <summary>
-    /// Dispatches a local message at once.
+    /// Queues a local message: it is handled on the next frame, after the sender has finished.
     /// </summary>
     public void SendMessage(AbsMessage message)
     {
-        handlers[message.GetType()].HandleMessage(message);
+        localMessages.Enqueue(message);
+    }
+
+    /// <summary>
+    /// Handles the local messages queued so far.
+    /// </summary>
+    public void DispatchLocalMessages()
+    {
+        while (localMessages.Count > 0)
+        {
+            AbsMessage message = localMessages.Dequeue();
+            handlers[message.GetType()].HandleMessage(message);
+        }
     }
 
     /// <summary>

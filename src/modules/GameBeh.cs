@@ -41,6 +41,7 @@ public class GameBeh : MonoBehaviour
     void Update()
     {
         Net.Instance().DispatchMessages();
+        Logic.Instance().DispatchLocalMessages();
         TimerModule.Instance().Update();
     }
 

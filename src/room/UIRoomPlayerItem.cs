@@ -74,12 +74,12 @@ public class UIRoomPlayerItem : MonoBehaviour
     /// <summary>
     /// The free seat's invite button: opens the invite list for this seat.
     /// </summary>
-    public void InviteClick()
+    public void FreeSeatClick()
     {
         WindowManagerBeh.Instance().GetCurrentUIWindow<UIRoomScene>().playerBeh.ShowInvitePanel(this);
     }
 
-    public void AddFriendClick()
+    public void AddFriendSeatClick()
     {
         WindowManagerBeh.Instance().GetCurrentUIWindow<UIRoomScene>().addFriendPanel.Show(PlayerDTO.UserId);
     }

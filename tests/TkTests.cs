@@ -106,6 +106,7 @@ public class TkTests
         Assert.Equal(new[] { "a", "b" }, rec.Calls);
         c.SendContent("c");
         c.Close();
+        c.Close();
         Assert.Equal(new[] { "a", "b", "c" }, rec.Calls);
     }
 

@@ -118,5 +118,6 @@ public class YampTests
     {
         Assert.Throws<YAMP.ArgumentException>(() => Call("Eye", MatrixValue.One(2)));
         Assert.Throws<YAMP.ArgumentException>(() => Call("Eye", new RangeValue()));
+        Assert.Throws<System.ArgumentException>(() => Call("Eye", new StringValue("x")));
     }
 }

@@ -441,9 +441,7 @@ public class UIBottomAddScript : MonoBehaviour
             int upgradeExp = DataModule.Instance().MySelfDAO.Exp;
             curPencent = GetExpSlider(DataModule.Instance().MySelfDAO.Level, upgradeExp);
             levelLabel.text = "Lv" + lastLevel.ToString();
-            // The starting bar uses the raw total over this level's threshold, not the span used
-            // by GetExpSlider; a zero threshold gives 0 instead of a division by zero.
-            expSlider.value = config.Config.Instance().GetLevelConfig(lastLevel.ToString()).PlayerExp == 0 ? 0 : (float)lastExp / (float)config.Config.Instance().GetLevelConfig(lastLevel.ToString()).PlayerExp;
+            expSlider.value = GetExpSlider(lastLevel, lastExp);
             if (upgradeLevels > 0)
             {
                 // The first step comes after 0.3 s, then one every 0.01 s until UpgradeEffect

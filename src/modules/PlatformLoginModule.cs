@@ -2,7 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The platform sign-in side. No SDK switch ever arrives here, so the game's own login is used.
+/// The platform sign-in side. The SDK switch is the setting ZILLIONAIRE_SDK_LOGIN: unset, no switch
+/// has arrived and the game's own login is used; "on" turns SDK login on.
 /// </summary>
 public class PlatformLoginModule
 {
@@ -19,17 +20,20 @@ public class PlatformLoginModule
 
     public bool HasReceiveSDKSwitcher()
     {
-        return false;
+        return Environment.GetEnvironmentVariable("ZILLIONAIRE_SDK_LOGIN") != null;
     }
 
     public bool HasEnableSDKLogin()
     {
-        return false;
+        return Environment.GetEnvironmentVariable("ZILLIONAIRE_SDK_LOGIN") == "on";
     }
 
+    /// <summary>
+    /// The account's name; empty when none was given.
+    /// </summary>
     public string GetName()
     {
-        return DataModule.Instance().MySelfDAO.UserName;
+        return DataModule.Instance().MySelfDAO.UserName ?? string.Empty;
     }
 
     public string GetUUID()

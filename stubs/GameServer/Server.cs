@@ -163,16 +163,18 @@ namespace GameServer
             switch (request)
             {
             case LoginReq login:
-                if (!passwords.ContainsKey(login.UserName))
+                // A login with no name (no account typed) is the account named "".
+                string name = login.UserName ?? string.Empty;
+                if (!passwords.ContainsKey(name))
                 {
-                    passwords[login.UserName] = login.Password;
-                    accounts[login.UserName] = NewAccount(accounts.Count + 1);
+                    passwords[name] = login.Password;
+                    accounts[name] = NewAccount(accounts.Count + 1);
                 }
-                bool ok = passwords[login.UserName] == login.Password;
+                bool ok = passwords[name] == login.Password;
                 if (ok)
                 {
-                    playerName = login.UserName;
-                    Player = accounts[login.UserName];
+                    playerName = name;
+                    Player = accounts[name];
                 }
                 Send(new LoginRsp { LoginStatus = ok ? ResponseCode.OK : ResponseCode.PWD_WRONG });
                 break;

@@ -138,6 +138,8 @@ namespace UnityEngine
             {
                 string path = v.GetString();
                 Transform at = path == "." ? root.transform : root.transform.Find(path);
+                // A GameObject field may name another view: it gets that prefab, as a prefab field does in Unity.
+                if (at is null && t == typeof(GameObject) && Resources.Load(path) is GameObject prefab) return prefab;
                 if (at is null) throw new InvalidDataException(file + ": no object at path " + path);
                 if (t == typeof(GameObject)) return at.gameObject;
                 Component c = at.gameObject.GetComponent(t);

@@ -5,5 +5,12 @@ namespace zillionaire.module.main
     /// </summary>
     public class UIMainScript : AbsUIWindow
     {
+        /// <summary>
+        /// The fight button: opens the fight tier screen.
+        /// </summary>
+        public void OnFightClick()
+        {
+            WindowManagerBeh.Instance().PushWindow(Window.FightLevel);
+        }
     }
 }

@@ -96,8 +96,12 @@ public class UIRoomPlayerBeh : MonoBehaviour
         inviteGrid.repositionNow = true;
     }
 
+    /// <summary>
+    /// The line shows on the speaker's seat, unless this player refuses chat.
+    /// </summary>
     public void ShowChat(PlayerEnum playerIndex, string content)
     {
+        if (!RoomModule.Instance().receiveDialogue) return;
         lists[PlayerIntroPosDic[playerIndex]].ShowChat(content);
     }
 

@@ -49,12 +49,13 @@ public class WindowCommonUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the text in the tip under the given parent, and hides it after tipsTime.
+    /// Shows the text in the tip under the given parent (under these dialogs when that parent is
+    /// hidden), and hides it after tipsTime.
     /// </summary>
     public void TipsScreenCenter(Transform parent, string text, bool isShowOnMain)
     {
         tipsLabel.text = text;
-        tipsLabel.transform.parent = parent;
+        tipsLabel.transform.parent = parent.gameObject.activeInHierarchy ? parent : transform;
         tipsLabel.gameObject.SetActive(true);
         CancelInvoke("HideTips");
         Invoke("HideTips", tipsTime);

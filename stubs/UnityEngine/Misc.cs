@@ -79,7 +79,6 @@ namespace UnityEngine
     {
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private readonly Task task;
-        private volatile bool done;
 
         public WWW(string url, WWWForm form)
         {
@@ -92,7 +91,6 @@ namespace UnityEngine
             {
                 using (HttpResponseMessage rsp = await client.PostAsync(url, new FormUrlEncodedContent(form.fields)).ConfigureAwait(false))
                 {
-                    text = await rsp.Content.ReadAsStringAsync().ConfigureAwait(false);
                     if (!rsp.IsSuccessStatusCode) error = (int)rsp.StatusCode + " " + rsp.ReasonPhrase;
                 }
             }
@@ -100,12 +98,9 @@ namespace UnityEngine
             {
                 error = e.Message;
             }
-            done = true;
         }
 
-        public bool isDone { get { return done; } }
         public string error { get; private set; }
-        public string text { get; private set; } = "";
 
         internal void WaitDone() { task.Wait(); }
     }

@@ -55,13 +55,9 @@ namespace config
             return JsonSerializer.Deserialize<T>(asset.text, options);
         }
 
-        /// <summary>
-        /// The translated text of the id; an unknown id is returned as it is.
-        /// </summary>
         public static string GetTranslateDescription(string id)
         {
-            TransateConfig translate = Instance().GetTransateConfig(id);
-            return translate == null ? id : translate.Description;
+            return Instance().GetTransateConfig(id).Description;
         }
 
         public TransateConfig GetTransateConfig(string id)

@@ -72,14 +72,6 @@ public class Logic
     /// </summary>
     public void OnReceive(object protocolMessage)
     {
-        IMessageHandler handler;
-        if (handlers.TryGetValue(protocolMessage.GetType(), out handler))
-        {
-            handler.HandleMessage(new ReceiverMessage(protocolMessage));
-        }
-        else
-        {
-            LogModule.Log("No handler for " + protocolMessage.GetType().Name);
-        }
+        handlers[protocolMessage.GetType()].HandleMessage(new ReceiverMessage(protocolMessage));
     }
 }

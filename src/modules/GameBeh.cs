@@ -35,7 +35,7 @@ public class GameBeh : MonoBehaviour
         instance = this;
         string[] server = (Environment.GetEnvironmentVariable("ZILLIONAIRE_SERVER") ?? "127.0.0.1:8083").Split(':');
         ServerIP = server[0];
-        ServerPort = server.Length > 1 ? int.Parse(server[1]) : 8083;
+        ServerPort = int.Parse(server[1]);
     }
 
     void Update()

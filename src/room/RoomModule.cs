@@ -36,7 +36,6 @@ public class RoomModule
 
     private string roomMapId;
     private BaseFightCondition lobbyCondition;
-    private List<string> invitedFriends = new List<string>();
 
     public static RoomModule Instance()
     {
@@ -104,7 +103,6 @@ public class RoomModule
         isInvited = false;
         isAutoQuit = false;
         canWarnHostQuit = true;
-        invitedFriends.Clear();
         if (FightConditions is BaseCreatFightCondition)
         {
             FightConditions = lobbyCondition;
@@ -218,12 +216,10 @@ public class RoomModule
 
     public void AddInvitedFriend(string userId)
     {
-        invitedFriends.Add(userId);
     }
 
     public void RemoveInvitedFriend(string userId)
     {
-        invitedFriends.Remove(userId);
     }
 
     #region requests

@@ -29,7 +29,7 @@ public class UIMapController : MonoBehaviour
     {
         instance = this;
         // Starts on the item of the map type already chosen.
-        SpecifyCurrentSlot(System.Math.Max(0, items.FindIndex(item => item.id == (int)RoomModule.Instance().mapType)));
+        SpecifyCurrentSlot(items.FindIndex(item => item.id == (int)RoomModule.Instance().mapType));
     }
 
     /// <summary>

@@ -19,7 +19,6 @@ public class UIRoomPlayerBeh : MonoBehaviour
     public int position;
 
     private Dictionary<PlayerEnum, int> playerIntroPosDic;
-    private Dictionary<FriendUserInfoDTO, int> invitingDic = new Dictionary<FriendUserInfoDTO, int>();
     private List<GameObject> inviteItems = new List<GameObject>();
 
     /// <summary>
@@ -47,10 +46,7 @@ public class UIRoomPlayerBeh : MonoBehaviour
     /// <summary>
     /// Friends invited and not answered yet, with the seconds left of each invitation.
     /// </summary>
-    public Dictionary<FriendUserInfoDTO, int> InvitingDic
-    {
-        get { return invitingDic; }
-    }
+    public Dictionary<FriendUserInfoDTO, int> InvitingDic { get; } = new Dictionary<FriendUserInfoDTO, int>();
 
     /// <summary>
     /// The window closes: its seats are freed, to be filled again from the room when it opens.

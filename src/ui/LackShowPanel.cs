@@ -24,9 +24,6 @@ public class LackShowPanel : MonoBehaviour
             case Enter.Clover:
                 ShopModule.Instance().EnterClover(true);
                 break;
-            case Enter.Diamond:
-                ShopModule.Instance().EnterDiamond(true);
-                break;
         }
     }
 

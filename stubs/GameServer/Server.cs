@@ -39,16 +39,16 @@ namespace GameServer
         /// <summary>
         /// The room the player is in (null when none).
         /// </summary>
-        public S2CEnterRoom Room { get; private set; }
+        private S2CEnterRoom Room { get; set; }
         /// <summary>
         /// The last invitation pushed: C2SEnterFriendGame enters that friend's room.
         /// </summary>
-        public S2CFriendGameInvite Invite { get; private set; }
+        private S2CFriendGameInvite Invite { get; set; }
         /// <summary>
         /// The user ids that S2CGetFriendStatus reports online.
         /// </summary>
         public readonly List<string> OnlineFriends = new List<string>();
-        public TextWriter Log;
+        private TextWriter log;
 
         /// <summary>
         /// Listens on 127.0.0.1:port (0: any free port, then read Port).
@@ -98,9 +98,9 @@ namespace GameServer
 
         private void Send(object message)
         {
-            if (Log != null)
+            if (log != null)
             {
-                Log.WriteLine("server > " + ThriftTools.ThriftToString(message));
+                log.WriteLine("server > " + ThriftTools.ThriftToString(message));
             }
             lock (sendLock)
             {
@@ -131,9 +131,9 @@ namespace GameServer
                 while (true)
                 {
                     object request = MessageCodec.Read(stream);
-                    if (Log != null)
+                    if (log != null)
                     {
-                        Log.WriteLine("server < " + ThriftTools.ThriftToString(request));
+                        log.WriteLine("server < " + ThriftTools.ThriftToString(request));
                     }
                     lock (Received)
                     {
@@ -325,7 +325,7 @@ namespace GameServer
         {
             string setting = Environment.GetEnvironmentVariable("ZILLIONAIRE_SERVER");
             int port = args.Length > 0 ? int.Parse(args[0]) : setting != null && setting.Contains(':') ? int.Parse(setting.Split(':')[1]) : 8083;
-            Server server = new Server { Log = Console.Out };
+            Server server = new Server { log = Console.Out };
             server.Start(port);
             Console.WriteLine("Game server stand-in on 127.0.0.1:" + server.Port);
             string line;

@@ -16,27 +16,20 @@ public class UIPanel : MonoBehaviour
 }
 
 /// <summary>
-/// Lays out its active children in cells, left to right and then downwards, maxPerLine to a line
-/// (0 keeps them on one line). Setting repositionNow lays them out on the next Update.
+/// Lays out its active children on one line, 200 apart. Setting repositionNow lays them out on the
+/// next Update.
 /// </summary>
 public class UIGrid : MonoBehaviour
 {
-    public float cellWidth = 200f;
-    public float cellHeight = 200f;
-    public int maxPerLine;
     public bool repositionNow;
 
     void Update()
     {
-        if (repositionNow)
+        if (!repositionNow)
         {
-            repositionNow = false;
-            Reposition();
+            return;
         }
-    }
-
-    public void Reposition()
-    {
+        repositionNow = false;
         int i = 0;
         for (int c = 0; c < transform.childCount; c++)
         {
@@ -45,9 +38,7 @@ public class UIGrid : MonoBehaviour
             {
                 continue;
             }
-            int x = maxPerLine > 0 ? i % maxPerLine : i;
-            int y = maxPerLine > 0 ? i / maxPerLine : 0;
-            child.localPosition = new Vector3(x * cellWidth, -y * cellHeight, child.localPosition.z);
+            child.localPosition = new Vector3(i * 200f, 0f, child.localPosition.z);
             i++;
         }
     }

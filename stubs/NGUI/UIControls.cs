@@ -31,10 +31,7 @@ public class UIInput : MonoBehaviour
         set
         {
             mValue = value;
-            if (label != null)
-            {
-                label.text = value;
-            }
+            label.text = value;
         }
     }
 }

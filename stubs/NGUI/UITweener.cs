@@ -101,13 +101,12 @@ public class TweenScale : UITweener
 }
 
 /// <summary>
-/// Fades the widget on its object; without a widget it only keeps the value.
+/// Fades the widget on its object, if it has one.
 /// </summary>
 public class TweenAlpha : UITweener
 {
     public float from = 1f;
     public float to = 1f;
-    public float value = 1f;
 
     public void Begin(float from, float to, float duration)
     {
@@ -118,31 +117,28 @@ public class TweenAlpha : UITweener
 
     protected override void Sample(float t)
     {
-        value = Lerp(from, to, t);
         UIWidget widget = GetComponent<UIWidget>();
         if (widget != null)
         {
-            widget.alpha = value;
+            widget.alpha = Lerp(from, to, t);
         }
     }
 }
 
 /// <summary>
-/// Tints the widget on its object; without a widget it only keeps the value.
+/// Tints the widget on its object, if it has one.
 /// </summary>
 public class TweenColor : UITweener
 {
     public Color from = new Color(1f, 1f, 1f, 1f);
     public Color to = new Color(1f, 1f, 1f, 1f);
-    public Color value = new Color(1f, 1f, 1f, 1f);
 
     protected override void Sample(float t)
     {
-        value = new Color(Lerp(from.r, to.r, t), Lerp(from.g, to.g, t), Lerp(from.b, to.b, t), Lerp(from.a, to.a, t));
         UIWidget widget = GetComponent<UIWidget>();
         if (widget != null)
         {
-            widget.color = value;
+            widget.color = new Color(Lerp(from.r, to.r, t), Lerp(from.g, to.g, t), Lerp(from.b, to.b, t), Lerp(from.a, to.a, t));
         }
     }
 }

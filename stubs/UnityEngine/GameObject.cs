@@ -16,8 +16,6 @@ namespace UnityEngine
         private Transform trans;
 
         /// <summary>A new active object at the root of the scene.</summary>
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool inScene)
@@ -96,17 +94,13 @@ namespace UnityEngine
         /// <summary>Calls the method on every component that has it; an IEnumerator result runs as a coroutine.</summary>
         private void Send(string methodName, object[] args)
         {
-            bool received = false;
             foreach (Component c in components.ToArray())
             {
                 if (!(c is MonoBehaviour mb)) continue;
                 MethodInfo m = Host.FindMethod(c.GetType(), methodName, args.Length);
-                if (m == null && args.Length == 1) { m = Host.FindMethod(c.GetType(), methodName, 0); if (m != null) args = new object[0]; }
                 if (m == null) continue;
-                received = true;
                 if (Host.Invoke(mb, m, args) is System.Collections.IEnumerator routine) mb.StartCoroutine(routine);
             }
-            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
         /// <summary>The first active object in the scene with this name (depth first over the roots).</summary>
@@ -130,14 +124,6 @@ namespace UnityEngine
                 if (!(found is null)) return found;
             }
             return null;
-        }
-
-        internal void RemoveComponent(Component c)
-        {
-            if (c is Transform || c.destroyed) return;
-            if (c is MonoBehaviour mb) Host.Retire(mb);
-            c.destroyed = true;
-            components.Remove(c);
         }
 
         /// <summary>Runs OnDisable/OnDestroy over the tree, then takes it out of the scene.</summary>
@@ -167,7 +153,6 @@ namespace UnityEngine
 
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
-        public Vector3 localEulerAngles { get; set; }
 
         public Vector3 position
         {
@@ -175,21 +160,17 @@ namespace UnityEngine
             set { localPosition = parentTrans is null ? value : value - parentTrans.position; }
         }
 
-        /// <summary>Setting it keeps the local values; null makes the object a root of the scene.</summary>
+        /// <summary>Setting it keeps the local values.</summary>
         public Transform parent
         {
             get { return parentTrans; }
-            set { SetParent(value); }
-        }
-
-        public void SetParent(Transform newParent)
-        {
-            if (ReferenceEquals(newParent, parentTrans) && (!(newParent is null) || gameObject.sceneRoot)) return;
-            Detach();
-            parentTrans = newParent;
-            if (newParent is null) Host.AddRoot(gameObject);
-            else newParent.children.Add(this);
-            Host.Refresh(gameObject);
+            set
+            {
+                if (ReferenceEquals(value, parentTrans)) return;
+                Detach();
+                Attach(value);
+                Host.Refresh(gameObject);
+            }
         }
 
         /// <summary>Takes the object out of its parent (or the scene roots) without any message.</summary>
@@ -200,7 +181,7 @@ namespace UnityEngine
             parentTrans = null;
         }
 
-        /// <summary>Used when building copies and views: no messages.</summary>
+        /// <summary>Puts the object under newParent without any message.</summary>
         internal void Attach(Transform newParent)
         {
             parentTrans = newParent;
@@ -223,7 +204,7 @@ namespace UnityEngine
             Transform t = this;
             foreach (string part in path.Split('/'))
             {
-                t = part == "." ? t : t.FindChild(part);
+                t = t.FindChild(part);
                 if (t is null) return null;
             }
             return t;

@@ -195,18 +195,17 @@ namespace UnityEngine
                 while (invokes.Contains(e) && e.due <= now + Epsilon)
                 {
                     if (e.rate < 0) invokes.Remove(e);
-                    else e.due = e.rate > 0 ? e.due + e.rate : now + 2 * Epsilon;
+                    else e.due += e.rate;
                     Invoke(e.target, e.method, new object[0]);
                 }
             }
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             Coroutine co = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(co);
             Advance(co);
-            return co;
         }
 
         internal static void StopCoroutines(MonoBehaviour owner)
@@ -226,7 +225,6 @@ namespace UnityEngine
         private static bool Ready(Coroutine co)
         {
             if (co.wait is WaitForEndOfFrame) return true;
-            if (co.wait is Coroutine other) return other.done;
             if (frame <= co.waitFrame) return false;
             if (co.wait is WaitForSeconds) return now + Epsilon >= co.waitUntil;
             if (co.wait is WWW www) www.WaitDone();

@@ -116,16 +116,13 @@ namespace UnityEngine
     /// <summary>Yielded by a coroutine: resume at the end of the frame.</summary>
     public sealed class WaitForEndOfFrame { }
 
-    /// <summary>Placeholder animation: Play records the clip name; the clip's length can be set by a view.</summary>
+    /// <summary>Placeholder animation: Play shows nothing; the clip's length can be set by a view.</summary>
     public class Animation : Component
     {
         public AnimationClip clip = new AnimationClip();
-        public List<string> played = new List<string>();
 
-        public bool Play(string animation)
+        public void Play(string animation)
         {
-            played.Add(animation);
-            return true;
         }
     }
 

@@ -1,7 +1,6 @@
 // Unity engine stand-in: Object, Component, MonoBehaviour (messages, Invoke, coroutines, SendMessage).
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine
@@ -24,8 +23,6 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             if (obj is GameObject go) go.DestroyTree();
-            else if (obj is Component c) c.gameObject.RemoveComponent(c);
-            else if (!(obj is null)) obj.destroyed = true;
         }
 
         public static bool operator ==(Object a, Object b)
@@ -35,10 +32,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-
-        public override bool Equals(object other) { return ReferenceEquals(this, other); }
-        public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
     }
 
     /// <summary>
@@ -54,11 +47,8 @@ namespace UnityEngine
         public override string name { get { return owner.name; } set { owner.name = value; } }
 
         public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T GetComponentInChildren<T>() where T : Component { return owner.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component { return owner.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
     }
 
     /// <summary>
@@ -68,9 +58,9 @@ namespace UnityEngine
     public sealed class ExecuteInEditMode : Attribute { }
 
     /// <summary>
-    /// What StartCoroutine returns; a coroutine may yield it to wait until it ends.
+    /// A running coroutine.
     /// </summary>
-    public sealed class Coroutine
+    internal sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
@@ -116,11 +106,11 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Calls a parameterless message if the class defines it.</summary>
-        internal object Call(string message, params object[] args)
+        /// <summary>Calls a message if the class defines it.</summary>
+        internal void Call(string message, params object[] args)
         {
             MethodInfo m = Host.FindMethod(GetType(), message, args.Length);
-            return m == null ? null : Host.Invoke(this, m, args);
+            if (m != null) Host.Invoke(this, m, args);
         }
 
         public void Invoke(string methodName, float time)
@@ -134,16 +124,15 @@ namespace UnityEngine
         }
 
         public void CancelInvoke(string methodName) { Host.CancelInvokes(this, methodName); }
-        public void CancelInvoke() { Host.CancelInvokes(this, null); }
 
-        public Coroutine StartCoroutine(IEnumerator routine)
+        public void StartCoroutine(IEnumerator routine)
         {
             if (!owner.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
-                return null;
+                return;
             }
-            return Host.StartCoroutine(this, routine);
+            Host.StartCoroutine(this, routine);
         }
 
         public void StopAllCoroutines() { Host.StopCoroutines(this); }

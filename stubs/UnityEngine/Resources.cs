@@ -1,4 +1,4 @@
-// Unity engine stand-in: Resources.Load (views as prefabs, text files as TextAssets) and TextAsset.
+// Unity engine stand-in: Resources.Load (views as prefabs, JSON files as TextAssets) and TextAsset.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,7 +18,7 @@ namespace UnityEngine
 
     /// <summary>
     /// Loads from &lt;AppContext.BaseDirectory&gt;/Resources: &lt;path&gt;.prefab is a view (JSON, see
-    /// the spec) built as a prefab (not in the scene, no messages); &lt;path&gt;.json or .txt is a TextAsset.
+    /// the spec) built as a prefab (not in the scene, no messages); &lt;path&gt;.json is a TextAsset.
     /// </summary>
     public static class Resources
     {
@@ -29,8 +29,7 @@ namespace UnityEngine
             if (cache.TryGetValue(path, out Object loaded)) return loaded;
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
             if (File.Exists(file + ".prefab")) loaded = new ViewBuilder().Build(file + ".prefab");
-            else if (File.Exists(file + ".json")) loaded = new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file + ".json") };
-            else if (File.Exists(file + ".txt")) loaded = new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file + ".txt") };
+            else if (File.Exists(file + ".json")) loaded = new TextAsset { text = File.ReadAllText(file + ".json") };
             else return null;
             cache[path] = loaded;
             return loaded;
@@ -45,21 +44,21 @@ namespace UnityEngine
     {
         private const BindingFlags Public = BindingFlags.Instance | BindingFlags.Public;
         private static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
-        private readonly Queue<(Component, JsonElement?, HashSet<Type>)> pending = new Queue<(Component, JsonElement?, HashSet<Type>)>();
+        private readonly Queue<(Component, JsonElement?)> pending = new Queue<(Component, JsonElement?)>();
         private GameObject root;
         private string file;
 
         internal GameObject Build(string path)
         {
             file = path;
-            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(path), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
+            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(path)))
             {
                 root = BuildObject(doc.RootElement, null);
                 while (pending.Count > 0)
                 {
-                    (Component c, JsonElement? fields, HashSet<Type> chain) = pending.Dequeue();
+                    (Component c, JsonElement? fields) = pending.Dequeue();
                     if (fields.HasValue) foreach (JsonProperty p in fields.Value.EnumerateObject()) SetMember(c, p.Name, p.Value);
-                    FillUnnamed(c, fields, chain);
+                    FillUnnamed(c, fields);
                 }
             }
             return root;
@@ -76,7 +75,7 @@ namespace UnityEngine
                 {
                     Type t = FindType(ce.GetProperty("type").GetString());
                     Component c = t == typeof(Transform) ? go.transform : go.AddComponent(t);
-                    pending.Enqueue((c, ce.TryGetProperty("fields", out JsonElement f) ? f : (JsonElement?)null, new HashSet<Type> { t }));
+                    pending.Enqueue((c, ce.TryGetProperty("fields", out JsonElement f) ? f : (JsonElement?)null));
                 }
             if (e.TryGetProperty("children", out JsonElement children))
                 foreach (JsonElement ch in children.EnumerateArray()) BuildObject(ch, go.transform);
@@ -92,23 +91,21 @@ namespace UnityEngine
             return types[fullName] = found;
         }
 
-        /// <summary>Unnamed public GameObject/Component fields get a child object; unnamed null lists/arrays get empty ones.</summary>
-        private void FillUnnamed(Component c, JsonElement? named, HashSet<Type> chain)
+        /// <summary>Unnamed public GameObject/Component fields get a child object; unnamed null arrays get empty ones.</summary>
+        private void FillUnnamed(Component c, JsonElement? named)
         {
             foreach (FieldInfo f in c.GetType().GetFields(Public))
             {
                 if (f.IsInitOnly || (named.HasValue && named.Value.TryGetProperty(f.Name, out _)) || !(f.GetValue(c) is null)) continue;
                 Type t = f.FieldType;
                 if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
-                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
                 else if (t == typeof(GameObject)) f.SetValue(c, Child(c, f.Name));
-                else if (typeof(Component).IsAssignableFrom(t) && t != typeof(Component) && t != typeof(MonoBehaviour)
-                    && !t.IsAbstract && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null && !chain.Contains(t))
+                else if (typeof(Component).IsAssignableFrom(t))
                 {
                     GameObject child = Child(c, f.Name);
                     Component added = t == typeof(Transform) ? child.transform : child.AddComponent(t);
                     f.SetValue(c, added);
-                    pending.Enqueue((added, null, new HashSet<Type>(chain) { t }));
+                    pending.Enqueue((added, null));
                 }
             }
         }
@@ -128,7 +125,7 @@ namespace UnityEngine
             if (f != null) { f.SetValue(target, Convert(value, f.FieldType, f.GetValue(target))); return; }
             PropertyInfo p = type.GetProperty(member, Public);
             if (p == null || p.SetMethod == null || !p.SetMethod.IsPublic) throw new InvalidDataException(file + ": " + type.FullName + " has no public field " + member);
-            p.SetValue(target, Convert(value, p.PropertyType, p.CanRead ? p.GetValue(target) : null));
+            p.SetValue(target, Convert(value, p.PropertyType, null));
         }
 
         private object Convert(JsonElement v, Type t, object current)
@@ -137,7 +134,7 @@ namespace UnityEngine
             if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
             {
                 string path = v.GetString();
-                Transform at = path == "." ? root.transform : root.transform.Find(path);
+                Transform at = root.transform.Find(path);
                 // A GameObject field may name another view: it gets that prefab, as a prefab field does in Unity.
                 if (at is null && t == typeof(GameObject) && Resources.Load(path) is GameObject prefab) return prefab;
                 if (at is null) throw new InvalidDataException(file + ": no object at path " + path);
@@ -146,7 +143,7 @@ namespace UnityEngine
                 if (c is null)
                 {
                     c = at.gameObject.AddComponent(t);
-                    pending.Enqueue((c, null, new HashSet<Type> { t }));
+                    pending.Enqueue((c, null));
                 }
                 return c;
             }
@@ -166,10 +163,10 @@ namespace UnityEngine
                 foreach (JsonProperty p in v.EnumerateObject()) SetMember(obj, p.Name, p.Value);
                 return obj;
             }
-            if (t.IsEnum) return v.ValueKind == JsonValueKind.String ? Enum.Parse(t, v.GetString()) : Enum.ToObject(t, v.GetInt64());
-            if (t == typeof(string)) return v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
+            if (t.IsEnum) return Enum.Parse(t, v.GetString());
+            if (t == typeof(string)) return v.GetString();
             if (t == typeof(bool)) return v.GetBoolean();
-            return System.Convert.ChangeType(v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText(), t, System.Globalization.CultureInfo.InvariantCulture);
+            return System.Convert.ChangeType(v.GetRawText(), t, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }

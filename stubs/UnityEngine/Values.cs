@@ -11,7 +11,6 @@ namespace UnityEngine
         public float x, y, z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0f) { }
 
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
@@ -30,10 +29,6 @@ namespace UnityEngine
 
         public override bool Equals(object other) { return other is Vector3 v && x == v.x && y == v.y && z == v.z; }
         public override int GetHashCode() { return HashCode.Combine(x, y, z); }
-        public override string ToString()
-        {
-            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
-        }
     }
 
     /// <summary>A rectangle.</summary>
@@ -67,10 +62,7 @@ namespace UnityEngine
         /// <summary>Restarts the sequence from this seed.</summary>
         public static int seed { set { rng = new System.Random(value); } }
 
-        /// <summary>An integer from min up to, but not including, max (min when max &lt;= min).</summary>
-        public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }
-
-        /// <summary>A float from min to max, both included.</summary>
-        public static float Range(float min, float max) { return min + (max - min) * (float)rng.NextDouble(); }
+        /// <summary>An integer from min up to, but not including, max.</summary>
+        public static int Range(int min, int max) { return rng.Next(min, max); }
     }
 }

@@ -1,11 +1,11 @@
-// Stands in for 2D Toolkit's sprites: tk2dBaseSprite, tk2dSprite and tk2dSpriteCollectionData.
+// Stands in for 2D Toolkit's sprites: tk2dSprite and tk2dSpriteCollectionData.
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// A sprite showing one sprite of its collection, by id; the art is not drawn.
 /// </summary>
-public class tk2dBaseSprite : MonoBehaviour
+public class tk2dSprite : MonoBehaviour
 {
     public tk2dSpriteCollectionData Collection;
     public int spriteId;
@@ -20,13 +20,6 @@ public class tk2dBaseSprite : MonoBehaviour
     {
         return Collection.GetSpriteIdByName(name);
     }
-}
-
-/// <summary>
-/// The plain tk2d sprite.
-/// </summary>
-public class tk2dSprite : tk2dBaseSprite
-{
 }
 
 /// <summary>

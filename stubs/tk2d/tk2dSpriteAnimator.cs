@@ -25,9 +25,9 @@ public class tk2dSpriteAnimator : MonoBehaviour
     /// <summary>
     /// The sprite this animator animates, on the same object (added when the view has none).
     /// </summary>
-    public tk2dBaseSprite Sprite
+    public tk2dSprite Sprite
     {
-        get { return GetComponent<tk2dBaseSprite>() ?? gameObject.AddComponent<tk2dSprite>(); }
+        get { return GetComponent<tk2dSprite>() ?? gameObject.AddComponent<tk2dSprite>(); }
     }
 
     public void Play()

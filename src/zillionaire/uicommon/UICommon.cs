@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace zillionaire.uicommon
@@ -19,9 +18,6 @@ namespace zillionaire.uicommon
     /// </summary>
     public enum FormatTimeType
     {
-        /// <summary>
-        /// "mm:ss".
-        /// </summary>
         Minute
     }
 

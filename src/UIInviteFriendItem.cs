@@ -89,16 +89,17 @@ public class UIInviteFriendItem : MonoBehaviour
     }
     
     /// <summary>
-    /// The entry leaves the dictionary before SetInviteStatus runs, so the invite button comes back.
+    /// SetInviteStatus runs while the entry is still in the dictionary. Its resume branch can
+    /// therefore run before the entry is removed below.
     /// </summary>
     private void CancelInvite() {
         RoomModule.Instance().RemoveInvitedFriend(dto.UserId);
-        roomPlayerBeh.InvitingDic.Remove(dto);
 
         SetInviteStatus();
         
         inviteTime = 10;
         CancelInvoke("TimeUpdate");
+        roomPlayerBeh.InvitingDic.Remove(dto);
     }
     
     private void TimeUpdate() {

@@ -103,6 +103,7 @@ public class UIRoomScene : AbsUIWindow
         chanceCardScript.getCardPanel.gameObject.SetActive(false);
         chanceCardScript.getCardAgainPanel.gameObject.SetActive(false);
         mainEffectRoot.gameObject.SetActive(false);
+        bottomAdd.UpdateBottom();
         bottomAdd.gameObject.SetActive(true);
         bottomAdd.UpgradeEffectHandle();
         bottomAdd.CheckLevelOpenFunc(false);

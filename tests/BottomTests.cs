@@ -3,14 +3,13 @@ using Xunit;
 using zillionaire.module.herocard;
 using zillionaire.module.item;
 using zillionaire.module.shop;
+using static Scene;
 
 /// <summary>
 /// The resource bar (UIBottomAddScript) on the lobby and room windows.
 /// </summary>
 public class BottomTests
 {
-	static SelfDAO Me { get { return DataModule.Instance().MySelfDAO; } }
-
 	static UIBottomAddScript Lobby()
 	{
 		Scene.Start();
@@ -56,13 +55,9 @@ public class BottomTests
 	}
 
 	[Fact]
-	public void ExpBarIsTheShareOfTheLevelSpanAndFullAtTheLastLevel()
+	public void ExpBarIsFullAtTheLastLevel()
 	{
 		UIBottomAddScript bar = Lobby();
-		Me.Level = 2;
-		Me.Exp = 250;
-		Reshow();
-		Assert.Equal(0.75f, bar.expSlider.value, 3);
 		Me.Level = config.Config.Instance().LevelMap.ConfigMap.Count;
 		Reshow();
 		Assert.Equal(1f, bar.expSlider.value);

@@ -74,6 +74,41 @@ public class FightPieceTests
 	}
 
 	[Fact]
+	public void EntranceAppearsThenLoopsUntilClosed()
+	{
+		Scene.Start(false);
+		BlackHoleEntranceBeh hole = Create<BlackHoleEntranceBeh>("BlackHoleEntrance");
+		hole.Show(new Vector3(1, 2, 0), 5);
+		Assert.Equal((true, false, 5), (hole.appearAnimator.gameObject.activeSelf, hole.entranceAnimator.gameObject.activeSelf, hole.entranceAnimator.Sprite.SortingOrder));
+		Host.Run(0.6f);
+		Assert.Equal((false, true), (hole.appearAnimator.gameObject.activeSelf, hole.entranceAnimator.gameObject.activeSelf));
+		hole.Close();
+		Assert.False(hole.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TreasureAnimIsPlacedAtItsSlot()
+	{
+		Scene.Start(false);
+		DrawTreasureAnimScript draw = Create<DrawTreasureAnimScript>("DrawTreasureAnim");
+		draw.DrawTreasureAnim(2);
+		Transform anim = draw.transform.Find("drawTreasureAnim");
+		Assert.Equal(new Vector3(300, -200, 0), anim.localPosition);
+		Assert.NotNull(anim.GetComponent<tk2dSpriteAnimator>());
+	}
+
+	[Fact]
+	public void TextureAdapterShiftsTheShownRegionByItsOffsets()
+	{
+		Scene.Start(false);
+		UITextureAdapter adapter = Create<UITextureAdapter>("TextureAdapter");
+		adapter.offsetX = 0.25f;
+		adapter.offsetY = 0.5f;
+		Host.Step();
+		Assert.Equal(new Rect(0.25f, 0.5f, 1, 1), adapter.uiTex.uvRect);
+	}
+
+	[Fact]
 	public void PanelClosesAtTheEndOfTheFrameAndAllowsTouchesAgain()
 	{
 		Scene.Start(false);

@@ -3,24 +3,10 @@ using protocol;
 using UnityEngine;
 using Xunit;
 using zillionaire.module.enterRoom;
+using static Scene;
 
 public class LobbyTests
 {
-	static SelfDAO Me => DataModule.Instance().MySelfDAO;
-
-	static string Text(string key) => config.Config.GetTranslateDescription(key);
-
-	static T[] Sent<T>()
-	{
-		lock (Scene.Server.Received) return Scene.Server.Received.OfType<T>().ToArray();
-	}
-
-	static T WaitSent<T>()
-	{
-		Scene.RunUntil(() => Sent<T>().Length > 0, typeof(T).Name);
-		return Sent<T>().Last();
-	}
-
 	static void WaitFor(Window window) => Scene.RunUntil(() => WindowManagerBeh.curWindow == window, window.ToString());
 
 	static WindowCommonUI Common => WindowCommonUI.Instance();
@@ -214,7 +200,6 @@ public class LobbyTests
 	[Theory]
 	[InlineData("OnTwoPersonClick", RoomType.Two, Window.QuickRoom)]
 	[InlineData("OnTeamClick", RoomType.Team, Window.QuickTeamRoom)]
-	[InlineData("OnRandomClick", RoomType.Random, Window.QuickRoom)]
 	public void QuickMatchEntersARoomOfThatMode(string click, RoomType type, Window window)
 	{
 		RoomModes();

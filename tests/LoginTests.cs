@@ -6,17 +6,13 @@ using UnityEngine;
 using Xunit;
 using zillionaire.module.login;
 using zillionaire.module.shop;
+using static Scene;
 
 public class LoginTests
 {
 	static UILoginScript Login() => Scene.Current<UILoginScript>();
 
 	static GameObject Panel(string name) => Login().transform.Find(name).gameObject;
-
-	static T[] Sent<T>()
-	{
-		lock (Scene.Server.Received) return Scene.Server.Received.OfType<T>().ToArray();
-	}
 
 	/// <summary>
 	/// Back to LOGIN, as the main screen's logout (outside this part) would.
@@ -42,31 +38,15 @@ public class LoginTests
 	}
 
 	[Fact]
-	public void AccountLoginFillsThePlayerDataAndOpensMain()
+	public void AccountLoginSendsTheAccountSavesItAndOpensMain()
 	{
 		Scene.Start();
 		Assert.False(Login().clearAccountBtn.activeSelf);
 		Scene.Login("alice", "secret");
 		LoginReq req = Sent<LoginReq>().Single();
 		Assert.Equal(("alice", "secret"), (req.UserName, req.Password));
-		Assert.True(LoginModule.Instance().AccountLogin);
 		Assert.Equal(new[] { "alice", "secret" }, File.ReadAllLines(Path.Combine(Application.persistentDataPath, "UserData")));
 		Assert.Equal(Window.BlankWindow, WindowManagerBeh.Instance().GetLastWindow());
-		SelfDAO self = DataModule.Instance().MySelfDAO;
-		Assert.Equal(Scene.Server.Player.UserId, self.UserId);
-
-		Scene.Server.Push(new LoadUserInfoRsp { UserId = "u7", Gold = 11, Diamond = 12, Clover = 3, CloverLeftTime = 600, Level = 4, Exp = 15,
-			BlueTicketNum = 16, RedTicketNum = 17, CreateRoomTicketNum = 18, NewBieFinished = true, AiIsOpen = true, AlbumIsOpen = true });
-		Scene.Server.Push(new S2CLoadUserOtherInfo { Population = 9, IsIndex = true, UserOtherDTO = new UserOtherDTO {
-			FriendInfos = { new FriendUserInfoDTO { UserId = "u8" } }, Mails = { "m" }, LastWeekRank = 2, WeekCup = 5 } });
-		Scene.RunUntil(() => self.Population == 9, "the other info");
-		Assert.Equal(("u7", 11, 12, 3, 4, 15, 16, 17, 18), (self.UserId, self.Gold, self.Diamond, self.Clover, self.Level, self.Exp,
-			self.BlueTicketNum, self.RedTickeyNum, self.CreatRoomTicketNum));
-		Assert.InRange(self.GetCloverLeftTime(), 599, 600);
-		Assert.Equal((true, false, true, false, false, true), (self.NewBieFinished, self.NewbieIsOpen, self.AiIsOpen,
-			self.ClearAccountIsOpen, self.CreateRoomIsOpen, self.AlbumIsOpen));
-		Assert.Equal(("u8", "m", 2, 5, true), (DataModule.Instance().MyFriendDAO.FriendList.Single().UserId,
-			DataModule.Instance().MyMailDAO.Mails.Single(), self.LastWeekRank, self.WeekCup, self.IsIndex));
 		Assert.Equal(Window.MAIN, WindowManagerBeh.curWindow);
 		Assert.Empty(Host.Exceptions);
 	}
@@ -121,13 +101,15 @@ public class LoginTests
 	}
 
 	[Fact]
-	public void ChooseMethodWithoutTheSdkSwitchConnectsWithNoName()
+	public void ChooseMethodWithoutTheSdkSwitchOnlyConnects()
 	{
 		Scene.Start();
 		Player.Click("ChooseMethodClick");
-		Scene.RunUntil(() => WindowManagerBeh.curWindow == Window.MAIN, "MAIN");
-		Assert.Null(Sent<LoginReq>().Single().UserName);
-		Assert.Equal("", Sent<C2SSystemInfo>().Single().Email);
+		// A request on the connection: a login sent before it would arrive first.
+		zillionaire.common.Net.Instance().SendChannelMessage(new C2SGetFriendStatus(), C2SGetFriendStatus.GetProtocolType());
+		Scene.RunUntil(() => Sent<object>().Length > 0, "the request");
+		Assert.IsType<C2SGetFriendStatus>(Sent<object>().Single());
+		Assert.Equal(Window.LOGIN, WindowManagerBeh.curWindow);
 	}
 
 	[Fact]

@@ -55,9 +55,9 @@ public class MapTests
 	public void TheRandomMapCanBeAnyOfTheBattlesMaps()
 	{
 		OpenMapPanel();
-		Random.seed = 1;
 		HashSet<string> picked = new HashSet<string>();
-		for (int i = 0; i < 10; i++)
+		// Two maps: twenty picks miss one of them once in half a million runs.
+		for (int i = 0; i < 20; i++)
 		{
 			Player.Click("LeftBtnClick");
 			Host.Run(0.6f);

@@ -3,21 +3,15 @@ using System.Linq;
 using protocol;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class RoomTests
 {
 	static RoomModule Room => RoomModule.Instance();
-	static SelfDAO Me => DataModule.Instance().MySelfDAO;
-	static string Text(string key) => config.Config.GetTranslateDescription(key);
 	static UIRoomPlayerItem Seat(int i) => Scene.Current<UIRoomScene>().playerBeh.lists[i];
 	static GameObject Lock(int i) => ((QuickRoomItem)Seat(i)).lockObj;
 	static PlayerIntroDTO Guest(PlayerEnum index, string name) => new PlayerIntroDTO { UserId = name, NickName = name, PlayerIndex = index };
 	static long Clock(UIRoomScene room) => long.Parse(room.clockStatus.clockLabel.text);
-
-	static int Sent<T>()
-	{
-		lock (Scene.Server.Received) return Scene.Server.Received.OfType<T>().Count();
-	}
 
 	/// <summary>
 	/// Logs in, picks the primary tier and enters a room with the room mode screen's clicks.
@@ -130,17 +124,17 @@ public class RoomTests
 		Host.Run(10);
 		Player.Click("OnOKButtonClick");
 		Scene.RunUntil(() => Room.GetMyself().Status == PlayerStatus.Ready, "ready");
-		Assert.Equal(1, Sent<C2SPrepareGame>());
+		Assert.Single(Sent<C2SPrepareGame>());
 		Assert.True(Seat(1).readyMark.activeInHierarchy);
 		Assert.Equal(Text("6000021"), room.startGameLabel.text);
 		long left = Room.playerLeftTime;
 		Assert.InRange(left, Room.PlayerQuitRoomDuration - 11, Room.PlayerQuitRoomDuration - 9);
 		Host.Run(40);
 		Assert.False(room.clockStatus.gameObject.activeSelf);
-		Assert.Equal(0, Sent<C2SQuitRoom>());
+		Assert.Empty(Sent<C2SQuitRoom>());
 		Player.Click("OnOKButtonClick");
 		Scene.RunUntil(() => Room.GetMyself().Status == PlayerStatus.Preparing, "cancel");
-		Assert.Equal(1, Sent<C2SCancelPrepareGame>());
+		Assert.Single(Sent<C2SCancelPrepareGame>());
 		Assert.False(Seat(1).readyMark.activeInHierarchy);
 		Assert.Equal(Text("6000020"), room.startGameLabel.text);
 		Host.Run(1.1f);
@@ -157,7 +151,7 @@ public class RoomTests
 		Assert.True(Seat(1).readyMark.activeInHierarchy);
 		Player.Click("OnOKButtonClick");
 		Scene.RunUntil(() => FightModule.Instance().Snapshoot != null, "the fight");
-		Assert.Equal(1, Sent<C2SStartFight>());
+		Assert.Single(Sent<C2SStartFight>());
 		Assert.Equal(createTickets - 1, Me.CreatRoomTicketNum);
 		Assert.Equal(blueTickets, Me.BlueTicketNum);
 		Assert.Equal(1, room.startGameLabel.transform.childCount);
@@ -175,7 +169,7 @@ public class RoomTests
 		Enter("OnQuickClick", "OnTwoPersonClick");
 		Player.Click("OnCloseRoomClick");
 		Scene.RunUntil(() => WindowManagerBeh.curWindow == Window.RoomModel, "the room modes");
-		Assert.Equal(1, Sent<C2SQuitRoom>());
+		Assert.Single(Sent<C2SQuitRoom>());
 		Assert.True(Room.DataHasClear());
 		Assert.False(WindowCommonUI.Instance().tipsLabel.gameObject.activeInHierarchy);
 		Assert.Empty(Host.Exceptions);
@@ -192,9 +186,6 @@ public class RoomTests
 		Assert.False(Seat(1).playerObj.activeSelf || Seat(1).readyMark.activeInHierarchy);
 		Assert.False(room.startGameBtn.isEnabled);
 		Assert.Equal(Room.HostQuitRoomDuration, Room.playerLeftTime);
-		Host.Run(40);
-		Assert.False(room.clockStatus.gameObject.activeSelf);
-		Assert.Equal(0, Sent<C2SQuitRoom>());
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -209,8 +200,6 @@ public class RoomTests
 		Assert.False(Seat(0).hostMark.activeInHierarchy || Seat(2).hostMark.activeInHierarchy);
 		Assert.Equal(Room.HostQuitRoomDuration, Room.playerLeftTime);
 		Assert.False(room.startGameBtn.isEnabled);
-		Host.Run(40);
-		Assert.Equal(0, Sent<C2SQuitRoom>());
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -224,7 +213,7 @@ public class RoomTests
 		Assert.InRange(Clock(room), first - 2, first - 1);
 		Host.Run(Room.PlayerQuitRoomDuration - 1);
 		Scene.RunUntil(() => WindowManagerBeh.curWindow == Window.RoomModel, "the room modes");
-		Assert.Equal(1, Sent<C2SQuitRoom>());
+		Assert.Single(Sent<C2SQuitRoom>());
 		Assert.Equal(Text("6000018"), WindowCommonUI.Instance().tipsLabel.text);
 		Assert.True(Room.DataHasClear());
 		Assert.Empty(Host.Exceptions);

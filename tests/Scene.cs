@@ -64,4 +64,25 @@ public static class Scene
 	{
 		return WindowManagerBeh.Instance().GetCurrentUIWindow<T>();
 	}
+
+	public static SelfDAO Me => DataModule.Instance().MySelfDAO;
+
+	public static string Text(string key) => config.Config.GetTranslateDescription(key);
+
+	/// <summary>
+	/// The requests of type T that the server has received, in order.
+	/// </summary>
+	public static T[] Sent<T>()
+	{
+		lock (Server.Received) return Server.Received.OfType<T>().ToArray();
+	}
+
+	/// <summary>
+	/// Runs frames until the server has received a request of type T; the last one.
+	/// </summary>
+	public static T WaitSent<T>()
+	{
+		RunUntil(() => Sent<T>().Length > 0, typeof(T).Name);
+		return Sent<T>().Last();
+	}
 }

@@ -4,25 +4,13 @@ using System.Linq;
 using protocol;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class SocialTests
 {
-	static string Text(string key) => config.Config.GetTranslateDescription(key);
 	static int Value(string key) => config.Config.Instance().GetConfigIntValue(key);
 
-	static T[] Sent<T>()
-	{
-		lock (Scene.Server.Received) return Scene.Server.Received.OfType<T>().ToArray();
-	}
-
-	static T WaitSent<T>()
-	{
-		Scene.RunUntil(() => Sent<T>().Length > 0, typeof(T).Name);
-		return Sent<T>().Last();
-	}
-
 	static UILabel Tip => WindowCommonUI.Instance().tipsLabel;
-	static SelfDAO Me => DataModule.Instance().MySelfDAO;
 	static FriendDAO Friends => DataModule.Instance().MyFriendDAO;
 
 	static FriendUserInfoDTO Bob = new FriendUserInfoDTO { UserId = "u7", NickName = "bob", UserHeroConfig = "2", IsVip = true };
@@ -240,6 +228,7 @@ public class SocialTests
 		Scene.RunUntil(() => WindowManagerBeh.curWindow == Window.QuickRoom, "friend's room");
 		Assert.Single(Sent<C2SEnterFriendGame>());
 		Assert.Equal(10000 - Value("BlueTicketCost"), Me.Gold);
+		Assert.Equal("9,000", Current<UIRoomScene>().bottomAdd.goldLabel.text);
 		Assert.Equal(("4", true), (RoomModule.Instance().battleID, RoomModule.Instance().isInvited));
 	}
 

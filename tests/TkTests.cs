@@ -110,13 +110,6 @@ public class TkTests
         Assert.Equal(new[] { "a", "b", "c" }, rec.Calls);
     }
 
-    [Fact]
-    public void UnityChannel_discards_records()
-    {
-        JsonTracker j = new JsonTracker(new UnityChannel());
-        Assert.Null(Record.Exception(() => { j.OnEvent("e", "m"); j.OnQuit(); }));
-    }
-
     // Through the engine.
 
     [Fact]

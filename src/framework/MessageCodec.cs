@@ -37,22 +37,9 @@ public static class MessageCodec
         return (int)type.GetMethod("GetProtocolType").Invoke(null, null);
     }
 
-    /// <summary>
-    /// The protocol class named name (without the namespace), or null.
-    /// </summary>
-    public static Type TypeOf(string name)
-    {
-        return typeof(protocol.MessageId).Assembly.GetType("protocol." + name);
-    }
-
     public static string ToJson(object message)
     {
         return JsonSerializer.Serialize(message, message.GetType(), options);
-    }
-
-    public static object FromJson(string json, Type type)
-    {
-        return JsonSerializer.Deserialize(json, type, options);
     }
 
     public static void Write(Stream stream, object message, int protocolType)

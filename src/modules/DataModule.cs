@@ -27,6 +27,7 @@ public class FriendDAO
 {
     public List<FriendUserInfoDTO> FriendList { get; private set; } = new List<FriendUserInfoDTO>();
     public List<string> OnlineFriendList { get; set; } = new List<string>();
+    public List<string> Invitations { get; private set; } = new List<string>();
 
     public void LoadData(List<FriendUserInfoDTO> friendInfos)
     {
@@ -35,6 +36,7 @@ public class FriendDAO
 
     public void LoadInvitation(List<string> invitations)
     {
+        Invitations = invitations;
     }
 
     public FriendUserInfoDTO GetFriend(string userId)
@@ -46,16 +48,24 @@ public class FriendDAO
 public class MailDAO
 {
     public List<string> Mails { get; private set; } = new List<string>();
+    public string CloverMail { get; private set; }
 
     public void LoadData(List<string> mails, string cloverMail)
     {
         Mails = mails;
+        CloverMail = cloverMail;
     }
 }
 
 public class RankDAO
 {
+    /// <summary>
+    /// The time left until the records are refreshed.
+    /// </summary>
+    public long NextRecordLeftTime { get; private set; }
+
     public void LoadRecordRefresh(long nextRecordLeftTime)
     {
+        NextRecordLeftTime = nextRecordLeftTime;
     }
 }

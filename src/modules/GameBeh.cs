@@ -46,12 +46,17 @@ public class GameBeh : MonoBehaviour
     }
 
     /// <summary>
-    /// Connects to the server and sends the login with the name and password in MySelfDAO.
+    /// Connects to the server and, when MySelfDAO holds a name (an account or the SDK's), sends the
+    /// login with that name and password.
     /// </summary>
     public void StartConnection()
     {
         Net.Instance().Connect(ServerIP, ServerPort);
         SelfDAO self = DataModule.Instance().MySelfDAO;
+        if (string.IsNullOrEmpty(self.UserName))
+        {
+            return;
+        }
         Net.Instance().SendChannelMessage(new protocol.LoginReq { UserName = self.UserName, Password = self.Pwd }, protocol.LoginReq.GetProtocolType());
     }
 

@@ -18,7 +18,7 @@ public class LogModule
 
     public static void LogException(string message, Exception exception)
     {
-        Debug.LogError(message);
+        Debug.LogError(exception == null ? message : message + "\n" + exception);
     }
 
     /// <summary>

@@ -214,12 +214,19 @@ public class RoomModule
         FightConditions = new BaseCreatFightCondition();
     }
 
+    /// <summary>
+    /// The friends invited to this room and not answered yet.
+    /// </summary>
+    public List<string> InvitedFriends { get; private set; } = new List<string>();
+
     public void AddInvitedFriend(string userId)
     {
+        InvitedFriends.Add(userId);
     }
 
     public void RemoveInvitedFriend(string userId)
     {
+        InvitedFriends.Remove(userId);
     }
 
     #region requests

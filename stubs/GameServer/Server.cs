@@ -5,6 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.Json;
+using System.Text.Json.Serialization;
 using System.Threading;
 using protocol;
 
@@ -318,6 +320,15 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The wire format's JSON: fields included, enums by name.
+        /// </summary>
+        private static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions
+        {
+            IncludeFields = true,
+            Converters = { new JsonStringEnumConverter() },
+        };
+
+        /// <summary>
         /// Listens on the port of the first argument, else of ZILLIONAIRE_SERVER ("host:port"), else
         /// 8083. Each input line "push TypeName {json}" pushes that message to the client.
         /// </summary>
@@ -332,9 +343,10 @@ namespace GameServer
             while ((line = Console.ReadLine()) != null)
             {
                 string[] parts = line.Trim().Split(' ', 3);
-                if (parts.Length == 3 && parts[0] == "push" && MessageCodec.TypeOf(parts[1]) != null)
+                Type type = parts.Length == 3 ? typeof(protocol.MessageId).Assembly.GetType("protocol." + parts[1]) : null;
+                if (parts[0] == "push" && type != null)
                 {
-                    server.Push(MessageCodec.FromJson(parts[2], MessageCodec.TypeOf(parts[1])));
+                    server.Push(JsonSerializer.Deserialize(parts[2], type, JsonOptions));
                 }
                 else
                 {

@@ -139,8 +139,7 @@ namespace UnityEngine
     }
 }
 
+// Named by a using directive of the first commit; nothing in it is called.
 namespace UnityEngine.Events
 {
-    /// <summary>A parameterless callback.</summary>
-    public delegate void UnityAction();
 }

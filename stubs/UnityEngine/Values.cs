@@ -26,9 +26,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-
-        public override bool Equals(object other) { return other is Vector3 v && x == v.x && y == v.y && z == v.z; }
-        public override int GetHashCode() { return HashCode.Combine(x, y, z); }
     }
 
     /// <summary>A rectangle.</summary>
@@ -58,9 +55,6 @@ namespace UnityEngine
     public static class Random
     {
         private static System.Random rng = new System.Random();
-
-        /// <summary>Restarts the sequence from this seed.</summary>
-        public static int seed { set { rng = new System.Random(value); } }
 
         /// <summary>An integer from min up to, but not including, max.</summary>
         public static int Range(int min, int max) { return rng.Next(min, max); }

@@ -10,36 +10,21 @@ namespace YAMP
     }
 
     /// <summary>
-    /// A complex number, real part and imaginary part.
+    /// A complex number; only its real part is read.
     /// </summary>
     public class ScalarValue : Value
     {
         double real;
-        double imag;
 
         public ScalarValue(double real, double imag)
         {
             this.real = real;
-            this.imag = imag;
         }
         public double Value { get { return real; } }
         /// <summary>
         /// The real part cut toward zero.
         /// </summary>
         public int IntValue { get { return (int)real; } }
-        /// <summary>
-        /// Examples: "3", "4i", "1-2i".
-        /// </summary>
-        public override string ToString()
-        {
-            string re = real.ToString(Tokens.NumberFormat);
-            string im = imag.ToString(Tokens.NumberFormat) + "i";
-            if (imag == 0)
-                return re;
-            if (real == 0)
-                return im;
-            return re + (imag < 0 ? "" : "+") + im;
-        }
     }
 
     public class StringValue : Value
@@ -48,8 +33,6 @@ namespace YAMP
 
         public StringValue(string value)
         { this.value = value; }
-        public override string ToString()
-        { return value; }
     }
 
     /// <summary>
@@ -100,11 +83,6 @@ namespace YAMP
             this.end = end;
             this.step = step;
         }
-        /// <summary>
-        /// start:step:end, example "0:0.25:1".
-        /// </summary>
-        public override string ToString()
-        { return string.Format(Tokens.NumberFormat, "{0}:{1}:{2}", start, step, end); }
     }
 
     /// <summary>

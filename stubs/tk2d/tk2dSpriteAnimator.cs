@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class tk2dSpriteAnimationClip
 {
-    public string name;
     public float length = 1f;
     public bool loop;
 }

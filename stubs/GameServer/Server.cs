@@ -71,7 +71,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Sends a server message to the connected client and keeps the room in step with it.
+        /// Sends a server message to the connected client and keeps the room (if any) in step with it.
         /// </summary>
         public void Push(object message)
         {
@@ -80,11 +80,11 @@ namespace GameServer
                 Room = enter;
                 me = enter.CurPlayersInfo.Values.First(p => p.UserId == Player.UserId).PlayerIndex;
             }
-            else if (message is S2CNewPlayerEnterRoom newPlayer)
+            else if (message is S2CNewPlayerEnterRoom newPlayer && Room != null)
             {
                 Room.CurPlayersInfo[newPlayer.NewPlayer.PlayerIndex] = newPlayer.NewPlayer;
             }
-            else if (message is S2CQuitRoom quit)
+            else if (message is S2CQuitRoom quit && Room != null)
             {
                 Room.CurPlayersInfo.Remove(quit.PlayerIndex);
                 Room.HostPlayerIndex = quit.HostPlayerIndex;

@@ -91,9 +91,10 @@ namespace UnityEngine
         public void SendMessage(string methodName) { Send(methodName, new object[0]); }
         public void SendMessage(string methodName, object value) { Send(methodName, new[] { value }); }
 
-        /// <summary>Calls the method on every component that has it; an IEnumerator result runs as a coroutine.</summary>
+        /// <summary>Calls the method on every component that has it; an IEnumerator result runs as a coroutine. An inactive object gets no message.</summary>
         private void Send(string methodName, object[] args)
         {
+            if (!activeInHierarchy) return;
             foreach (Component c in components.ToArray())
             {
                 if (!(c is MonoBehaviour mb)) continue;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Starts the client and reads the user's actions, one a line:
-///   click Handler [#n] [arg] | type Name text | guitype index text | press caption | wait seconds | show | quit
+///   click Handler [#n] [arg] | type Name [#n] text | guitype index text | press caption | wait seconds | show | quit
 /// </summary>
 public static class Program
 {
@@ -20,15 +20,15 @@ public static class Program
 			switch (words[0])
 			{
 			case "click":
-				// "#n": the n-th active object with that handler; the rest of the line is the argument.
-				string[] rest = words.Length > 2 && words[2].StartsWith("#") ? words[2].Split(new[] { ' ' }, 2) : null;
-				int which = rest == null ? 1 : int.Parse(rest[0].Substring(1));
-				string arg = rest == null ? (words.Length > 2 ? words[2] : null) : (rest.Length > 1 ? rest[1] : null);
-				if (!Player.Click(words[1], arg, which)) Console.WriteLine("no handler " + words[1]);
+				string arg = words.Length > 2 ? words[2] : null;
+				int handlerIndex = Which(ref arg);
+				if (!Player.Click(words[1], arg, handlerIndex)) Console.WriteLine("no handler " + words[1]);
 				Console.Write(Player.Screen());
 				break;
 			case "type":
-				if (!Player.Type(words[1], words.Length > 2 ? words[2] : "")) Console.WriteLine("nothing named " + words[1]);
+				string text = words.Length > 2 ? words[2] : null;
+				int nameIndex = Which(ref text);
+				if (!Player.Type(words[1], text ?? "", nameIndex)) Console.WriteLine("nothing named " + words[1]);
 				break;
 			case "guitype":
 				// Typed into the index-th text field that GUILayout draws, in the next frame.
@@ -57,5 +57,16 @@ public static class Program
 			}
 		}
 		Host.Quit();
+	}
+
+	/// <summary>
+	/// Takes a leading "#n" off the rest of the line: the n-th of the objects meant (1 without it).
+	/// </summary>
+	static int Which(ref string rest)
+	{
+		if (rest == null || !rest.StartsWith("#")) return 1;
+		string[] parts = rest.Split(new[] { ' ' }, 2);
+		rest = parts.Length > 1 ? parts[1] : null;
+		return int.Parse(parts[0].Substring(1));
 	}
 }

@@ -346,7 +346,15 @@ namespace GameServer
                 Type type = parts.Length == 3 ? typeof(protocol.MessageId).Assembly.GetType("protocol." + parts[1]) : null;
                 if (parts[0] == "push" && type != null)
                 {
-                    server.Push(JsonSerializer.Deserialize(parts[2], type, JsonOptions));
+                    // A line that cannot be sent (bad JSON, no client connected) is reported, not fatal.
+                    try
+                    {
+                        server.Push(JsonSerializer.Deserialize(parts[2], type, JsonOptions));
+                    }
+                    catch (Exception e)
+                    {
+                        Console.WriteLine("not sent: " + e.Message);
+                    }
                 }
                 else
                 {

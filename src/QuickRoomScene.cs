@@ -33,7 +33,7 @@ public class QuickRoomScene : UIRoomScene
     /// Unlocking opens the seat that the new room type adds: seat 2 for Three and seat 3 for Four.
     /// </summary>
     public override void UnLockPosition() {
-        LogModule.LogAssert(RoomModule.Instance().RoomType != RoomType.Three || RoomModule.Instance().RoomType != RoomType.Four, "UnLockRoomType is error!" + RoomModule.Instance().RoomType);
+        LogModule.LogAssert(RoomModule.Instance().RoomType == RoomType.Three || RoomModule.Instance().RoomType == RoomType.Four, "UnLockRoomType is error!" + RoomModule.Instance().RoomType);
         switch (RoomModule.Instance().RoomType) {
             case RoomType.Three:
                 (playerBeh.lists [2] as QuickRoomItem).UnLockRsp();

@@ -24,8 +24,12 @@ public class Test : MonoBehaviour {
         itemid = GUILayout.TextField(itemid);
         if (GUILayout.Button("Specify item"))
         {
-            // int.Parse throws on empty or non-numeric text in the field.
-            UIMapController.Instance().SpecifyCurrentSlot(int.Parse(itemid));
+            // Empty or non-numeric text in the field selects nothing.
+            int slot;
+            if (int.TryParse(itemid, out slot))
+            {
+                UIMapController.Instance().SpecifyCurrentSlot(slot);
+            }
         }
         if (GUILayout.Button("get current"))
         {

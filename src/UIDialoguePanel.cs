@@ -73,11 +73,11 @@ public class UIDialoguePanel : MonoBehaviour
     
     public void OnSendButtonClick()
     {
-        if (string.IsNullOrEmpty(chatInput.label.text))
+        if (string.IsNullOrEmpty(chatInput.value))
         {
             return;
         }
-        RoomModule.Instance().Chat(chatInput.label.text);
+        RoomModule.Instance().Chat(chatInput.value);
         chatInput.value = string.Empty;
     }
     

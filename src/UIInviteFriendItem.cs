@@ -80,8 +80,8 @@ public class UIInviteFriendItem : MonoBehaviour
             // Resuming a pending invite starts the count and the cancel from the remaining time
             // stored in the dictionary.
             if(roomPlayerBeh.InvitingDic.ContainsKey(dto)) {
-                timeLabel.text = inviteTime.ToString();
                 inviteTime = roomPlayerBeh.InvitingDic[dto];
+                timeLabel.text = inviteTime.ToString();
                 InvokeRepeating("TimeUpdate", 0.01F, 1F);
                 Invoke("CancelInvite", inviteTime);
             }
@@ -89,17 +89,17 @@ public class UIInviteFriendItem : MonoBehaviour
     }
     
     /// <summary>
-    /// SetInviteStatus runs while the entry is still in the dictionary. Its resume branch can
-    /// therefore run before the entry is removed below.
+    /// The entry is removed before SetInviteStatus, so the row shows the invite button again
+    /// rather than resuming the countdown.
     /// </summary>
     private void CancelInvite() {
         RoomModule.Instance().RemoveInvitedFriend(dto.UserId);
+        roomPlayerBeh.InvitingDic.Remove(dto);
 
         SetInviteStatus();
         
         inviteTime = 10;
         CancelInvoke("TimeUpdate");
-        roomPlayerBeh.InvitingDic.Remove(dto);
     }
     
     private void TimeUpdate() {

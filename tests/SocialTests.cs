@@ -60,7 +60,8 @@ public class SocialTests
 		Player.Type("Input", "hello all");
 		Player.Click("OnSendButtonClick");
 		Assert.Equal("hello all", WaitSent<C2SRoomChat>().Content);
-		Assert.Equal("", room.dialoguePanel.chatInput.label.text);
+		Assert.Equal("Say something", room.dialoguePanel.chatInput.label.text);
+		Player.Click("OnSendButtonClick");
 		Scene.RunUntil(() => room.playerBeh.lists[1].chatBubble.activeSelf, "own line");
 		Assert.Equal("hello all", room.playerBeh.lists[1].chatLabel.text);
 		Chat(PlayerEnum.One, "hi alice");
@@ -68,6 +69,7 @@ public class SocialTests
 		Assert.Equal("\n[ff0000]alice: hello all\n[ffffff]host: hi alice", room.dialoguePanel.draggleLabel.text);
 		Host.Run(3.1f);
 		Assert.False(room.playerBeh.lists[0].chatBubble.activeSelf);
+		Assert.Single(Sent<C2SRoomChat>());
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -25,6 +25,15 @@ public class TkTests
         public void Close() { Add("close"); }
     }
 
+    // Records each content, then holds the sending thread until the gate opens.
+    class Held : IChannel
+    {
+        public Rec Rec = new Rec();
+        public ManualResetEventSlim Gate = new ManualResetEventSlim();
+        public void SendContent(string c) { Rec.SendContent(c); Gate.Wait(); }
+        public void Close() { }
+    }
+
     static Dictionary<string, string> Map() { return new Dictionary<string, string> { { "a", "1" }, { "b", "2" } }; }
 
     [Fact]
@@ -107,7 +116,28 @@ public class TkTests
         c.SendContent("c");
         c.Close();
         c.Close();
-        Assert.Equal(new[] { "a", "b", "c" }, rec.Calls);
+        Assert.Equal(new[] { "a", "b", "c", "close", "close" }, rec.Calls);
+    }
+
+    [Fact]
+    public void TimerChannel_tick_waits_for_the_batch_still_being_sent()
+    {
+        Held held = new Held();
+        TimerChannel c = new TimerChannel(60000, held);
+        c.SendContent("a");
+        Thread first = new Thread(() => c.TimerCallback(null)) { IsBackground = true };
+        first.Start();
+        for (int i = 0; i < 200 && held.Rec.Calls.Count < 1; i++) Thread.Sleep(10);
+        c.SendContent("b");
+        Thread second = new Thread(() => c.TimerCallback(null)) { IsBackground = true };
+        second.Start();
+        second.Join(200);
+        Assert.Equal(new[] { "a" }, held.Rec.Calls);
+        held.Gate.Set();
+        first.Join();
+        second.Join();
+        c.Close();
+        Assert.Equal(new[] { "a", "b" }, held.Rec.Calls);
     }
 
     // Through the engine.

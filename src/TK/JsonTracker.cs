@@ -62,8 +62,33 @@ namespace TK
             return sb.ToString();
         }
         /// <summary>
-        /// Builds a flat object with every value quoted. The trailing comma is removed only when at
-        /// least one pair was written, so an empty map gives {}. Example: {"a":"1","b":"2"}.
+        /// Escapes text for a JSON string: quotes, backslashes and control characters such as a
+        /// newline, so each record stays valid and on one line.
+        /// </summary>
+        private static string Escape(string text)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            foreach (char c in text ?? "")
+            {
+                if (c == '"' || c == '\\')
+                {
+                    sb.Append('\\').Append(c);
+                }
+                else if (c < ' ')
+                {
+                    sb.Append("\\u").Append(((int)c).ToString("x4"));
+                }
+                else
+                {
+                    sb.Append(c);
+                }
+            }
+            return sb.ToString();
+        }
+        /// <summary>
+        /// Builds a flat object with every key and value quoted and escaped. The trailing comma is
+        /// removed only when at least one pair was written, so an empty map gives {}. Example:
+        /// {"a":"1","b":"2"}.
         /// </summary>
         private static string ToJson(Dictionary<string, string> map)
         {
@@ -71,7 +96,7 @@ namespace TK
             sb.Append("{");
             foreach (KeyValuePair<string, string> kv in map)
             {
-                sb.Append("\"").Append(kv.Key).Append("\":\"").Append(kv.Value).Append("\",");
+                sb.Append("\"").Append(Escape(kv.Key)).Append("\":\"").Append(Escape(kv.Value)).Append("\",");
             }
             if (map.Count > 0)
             {
@@ -86,8 +111,9 @@ namespace TK
             e.eventID = eventID;
             e.start = DateTime.Now;
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            // Quotes the plain text so it becomes a JSON string for the unquoted "content" field.
-            sb.Append("\"").Append(message).Append("\"");
+            // Quotes and escapes the plain text so it becomes a JSON string for the unquoted
+            // "content" field.
+            sb.Append("\"").Append(Escape(message)).Append("\"");
             e.message = sb.ToString();
             channel.SendContent(ToJson(e));
         }
@@ -129,7 +155,7 @@ namespace TK
         public void OnEventBegin(string eventID, string message, string tag)
         {
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            sb.Append("\"").Append(message).Append("\"");
+            sb.Append("\"").Append(Escape(message)).Append("\"");
             OnBegin(eventID, sb.ToString(), tag);
         }
         public void OnEventEnd(string eventID, string tag)

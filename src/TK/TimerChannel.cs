@@ -11,12 +11,14 @@ namespace TK
         private IChannel internalChannel;
         /// <summary>
         /// Two buffers are swapped under the lock. The callback can then send a batch without
-        /// holding the lock, while SendContent keeps adding to the other list.
+        /// holding that lock, while SendContent keeps adding to the other list.
         /// </summary>
         private List<string> sendingContents = new List<string>();
         private List<string> waitingContents = new List<string>();
         private System.Threading.Timer timer;
         private System.Object mutex = new System.Object();
+        // Held while a batch is sent, so a tick or Close waits for the previous batch to finish.
+        private System.Object sendMutex = new System.Object();
 
         public TimerChannel(int interval, IChannel channel)
         {
@@ -45,29 +47,34 @@ namespace TK
 
         public void TimerCallback(object obj)
         {
-            lock (mutex)
+            lock (sendMutex)
             {
-                // When nothing is waiting, no swap happens and nothing is sent.
-                if (waitingContents.Count == 0)
+                lock (mutex)
                 {
-                    return;
+                    // When nothing is waiting, no swap happens and nothing is sent.
+                    if (waitingContents.Count == 0)
+                    {
+                        return;
+                    }
+                    var tmp = waitingContents;
+                    waitingContents = sendingContents;
+                    sendingContents = tmp;
                 }
-                var tmp = waitingContents;
-                waitingContents = sendingContents;
-                sendingContents = tmp;
+                // This runs outside mutex, so the inner channel is called from the timer thread.
+                foreach (var content in sendingContents)
+                {
+                    internalChannel.SendContent(content);
+                }
+                sendingContents.Clear();
             }
-            // This runs outside the lock, so the inner channel is called from the timer thread.
-            foreach (var content in sendingContents)
-            {
-                internalChannel.SendContent(content);
-            }
-            sendingContents.Clear();
         }
 
         public void Close()
         {
-            // Stops further ticks, then pushes whatever is still waiting to the inner channel.
+            // Stops further ticks, waits for a batch still being sent, pushes whatever is still
+            // waiting to the inner channel, then closes it.
             timer.Dispose();
+            lock (sendMutex)
             lock (mutex)
             {
                 foreach (var content in waitingContents)
@@ -76,6 +83,7 @@ namespace TK
                 }
                 waitingContents.Clear();
             }
+            internalChannel.Close();
         }
     }
 

@@ -18,12 +18,18 @@ public class UIButton : MonoBehaviour
 }
 
 /// <summary>
-/// A text field: setting the value also shows it on its label.
+/// A text field: setting the value also shows it on its label, or the default text while empty.
 /// </summary>
 public class UIInput : MonoBehaviour
 {
     public UILabel label;
+    public string defaultText = "";
     private string mValue = "";
+
+    void Awake()
+    {
+        value = mValue;
+    }
 
     public string value
     {
@@ -31,7 +37,7 @@ public class UIInput : MonoBehaviour
         set
         {
             mValue = value;
-            label.text = value;
+            label.text = string.IsNullOrEmpty(value) ? defaultText : value;
         }
     }
 }

@@ -42,8 +42,8 @@ using TK;
         }
 
         /// <summary>
-        /// Posts one record in the form field "tracker_msg", then releases the request. A failure is
-        /// only logged, and the record is not kept.
+        /// Posts one record in the form field "tracker_msg". A failure is only logged, and the
+        /// record is not kept.
         /// </summary>
         public IEnumerator SendOut(string message)
         {
@@ -56,7 +56,6 @@ using TK;
             {
                 Debug.Log(www.error);
             }
-            www.Dispose();
         }
         // Update is called once per frame
         void Update()

@@ -103,9 +103,6 @@ namespace UnityEngine
         public string error { get; private set; }
 
         internal void WaitDone() { task.Wait(); }
-
-        /// <summary>The response is already released when the post ends; nothing more is held.</summary>
-        public void Dispose() { }
     }
 
     /// <summary>Yielded by a coroutine: resume after this many seconds of game time.</summary>

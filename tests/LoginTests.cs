@@ -48,6 +48,12 @@ public class LoginTests
 		Assert.Equal(new[] { "alice", "secret" }, File.ReadAllLines(Path.Combine(Application.persistentDataPath, "UserData")));
 		Assert.Equal(Window.BlankWindow, WindowManagerBeh.Instance().GetLastWindow());
 		Assert.Equal(Window.MAIN, WindowManagerBeh.curWindow);
+
+		// A restart on the same data shows the saved account, and Login sends it.
+		Scene.Start(dataPath: Application.persistentDataPath);
+		Assert.Equal("alice", Panel("LoginPanel/AccountInput/Label").GetComponent<UILabel>().text);
+		Player.Click("AccountLoginListener");
+		Assert.Equal("alice", WaitSent<LoginReq>().UserName);
 		Assert.Empty(Host.Exceptions);
 	}
 

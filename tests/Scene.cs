@@ -14,7 +14,10 @@ public static class Scene
 {
 	public static GameServer.Server Server;
 
-	public static void Start(bool withServer = true)
+	/// <summary>
+	/// dataPath: the saved-data folder of an earlier start, for a restart; else a new one.
+	/// </summary>
+	public static void Start(bool withServer = true, string dataPath = null)
 	{
 		if (Server != null) Server.Stop();
 		Server = null;
@@ -27,7 +30,7 @@ public static class Scene
 					field.SetValue(null, null);
 			}
 		}
-		string dataPath = Path.Combine(Path.GetTempPath(), "zillionaire-test-" + Guid.NewGuid().ToString("N"));
+		dataPath ??= Path.Combine(Path.GetTempPath(), "zillionaire-test-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
 		if (withServer)
 		{

@@ -19,6 +19,7 @@ public class UIButton : MonoBehaviour
 
 /// <summary>
 /// A text field: setting the value also shows it on its label, or the default text while empty.
+/// On waking it shows the default text only where no one has set the label's text yet.
 /// </summary>
 public class UIInput : MonoBehaviour
 {
@@ -28,7 +29,7 @@ public class UIInput : MonoBehaviour
 
     void Awake()
     {
-        value = mValue;
+        if (string.IsNullOrEmpty(label.text)) label.text = defaultText;
     }
 
     public string value

@@ -34,29 +34,29 @@ namespace TK
             }
             internalTracker.OnEvent(eventID, messages);
         }
-        public void OnEventBegin(string eventID, string message, string flag)
+        public void OnEventBegin(string eventID, string message, string tag)
         {
             if (TrackerConfig.IsDisable(eventID))
             {
                 return;
             }
-            internalTracker.OnEventBegin(eventID, message, flag);
+            internalTracker.OnEventBegin(eventID, message, tag);
         }
-        public void OnEventEnd(string eventID, string flag)
+        public void OnEventEnd(string eventID, string tag)
         {
             if (TrackerConfig.IsDisable(eventID))
             {
                 return;
             }
-            internalTracker.OnEventEnd(eventID, flag);
+            internalTracker.OnEventEnd(eventID, tag);
         }
-        public void OnEventBegin(string eventID, System.Collections.Generic.Dictionary<string, string> messages, string flag)
+        public void OnEventBegin(string eventID, System.Collections.Generic.Dictionary<string, string> messages, string tag)
         {
             if (TrackerConfig.IsDisable(eventID))
             {
                 return;
             }
-            internalTracker.OnEventBegin(eventID, messages, flag);
+            internalTracker.OnEventBegin(eventID, messages, tag);
         }
         /// <summary>
         /// OnQuit is never filtered, so the inner tracker is always told to quit.

@@ -45,7 +45,7 @@ namespace TK
             }
         }
 
-        public void TimerCallback(object obj)
+        public void TimerCallback(object state)
         {
             lock (sendMutex)
             {

@@ -36,9 +36,9 @@ namespace TK
         {
             internalTracker.OnEventEnd(eventID, tag);
         }
-        public static void OnEventBegin(string eventID, System.Collections.Generic.Dictionary<string, string> messages, string flag)
+        public static void OnEventBegin(string eventID, System.Collections.Generic.Dictionary<string, string> messages, string tag)
         {
-            internalTracker.OnEventBegin(eventID, messages, flag);
+            internalTracker.OnEventBegin(eventID, messages, tag);
         }
         public static void OnQuit()
         {

@@ -25,7 +25,7 @@ public class CashBeh:MonoBehaviour {
         gameObject.SetActive(true);
         // Shown stack count scales with the cash ratio, e.g. 50 of 100 shows round(11.5), which is
         // 12; ratios above 1 show all 23.
-        int openCount = Mathf.RoundToInt(CashCount*((float)curCash/(float)initCash));
+        int openCount = Mathf.RoundToInt(CashCount*((float)curCash/initCash));
         for (int i = 0; i < CashCount; ++i) {
             cashSpriteArr[i].gameObject.SetActive(i < openCount);
         }

@@ -142,7 +142,7 @@ public class UIBottomAddScript : MonoBehaviour
         // level. With thresholds 200 and 300 and a total of 250, the bar reads 50 / 100 = 0.5.
         int curExp = totalExp - config.Config.Instance().GetLevelConfig(curLevel.ToString()).PlayerExp;
         int totalLevelExp = config.Config.Instance().GetLevelConfig((curLevel + 1).ToString()).PlayerExp - config.Config.Instance().GetLevelConfig(curLevel.ToString()).PlayerExp;
-        return ((float)curExp / (float)totalLevelExp);
+        return (float)curExp / totalLevelExp;
     }
 
     /// <summary>
@@ -356,7 +356,7 @@ public class UIBottomAddScript : MonoBehaviour
         int upgradeExp = DataModule.Instance().MySelfDAO.Exp;
         config.LevelConfig levelConfig = config.Config.Instance().GetLevelConfig(DataModule.Instance().MySelfDAO.Level.ToString());
         int totalExp = levelConfig.PlayerExp;
-        curPencent = (float)upgradeExp / (float)totalExp;
+        curPencent = (float)upgradeExp / totalExp;
     }
 
     /// <summary>
@@ -379,7 +379,7 @@ public class UIBottomAddScript : MonoBehaviour
                 levelLabel.text = "Lv" + (lastLevel + shortLevel).ToString();
                 if (upgradeExpObj == null)
                 {
-                    upgradeExpObj = Instantiate(Resources.Load(expPath) as GameObject) as GameObject;
+                    upgradeExpObj = Instantiate(Resources.Load(expPath)) as GameObject;
                 }
                 if (upgradeExpLabel == null)
                 {

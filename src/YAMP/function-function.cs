@@ -31,9 +31,9 @@ namespace YAMP
             // A scalar or a string becomes one argument. A single-row matrix supplies one argument
             // per column. An ArgumentsValue supplies its values directly.
             if (argument is ScalarValue)
-                arguments = new Value[] { (ScalarValue)argument };
+                arguments = new Value[] { argument };
             else if (argument is StringValue)
-                arguments = new Value[] { (StringValue)argument };
+                arguments = new Value[] { argument };
             else if (argument is MatrixValue)
             {
                 MatrixValue matrix = argument as MatrixValue;

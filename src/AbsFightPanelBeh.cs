@@ -49,8 +49,8 @@ public abstract class AbsFightPanelBeh:MonoBehaviour
 
     protected UIFightSceneBeh GetUIFightScene()
     {
-        UIFightSceneBeh rst = UIFightSceneBeh.Instance();
-        LogModule.LogAssert(rst != null, "NOT UIFightSceneBeh");
-        return rst;
+        UIFightSceneBeh scene = UIFightSceneBeh.Instance();
+        LogModule.LogAssert(scene != null, "NOT UIFightSceneBeh");
+        return scene;
     }
 }

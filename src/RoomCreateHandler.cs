@@ -10,8 +10,8 @@ public class RoomCreateHandler : IMessageHandler {
 	public void HandleMessage (AbsMessage message)
 	{
 		ReceiverMessage m = (ReceiverMessage)message;
-		S2CCreateRoom scr = (S2CCreateRoom)m.Base;
-		switch (scr.Status)
+		S2CCreateRoom data = (S2CCreateRoom)m.Base;
+		switch (data.Status)
 		{
 		case ResponseCode.LACK_CREATE_ROOM_TICKET:
 			WindowCommonUI.Instance().lessCreatTicket.Show();

@@ -210,10 +210,9 @@ public class UIDialoguePanel : MonoBehaviour
     /// </summary>
     void SaveEditorChar()
     {
-        string persistent = Application.persistentDataPath;
-        string url = System.IO.Path.Combine(persistent, "UsefulChar");
+        string path = System.IO.Path.Combine(Application.persistentDataPath, "UsefulChar");
         
-        System.IO.FileStream fs = new System.IO.FileStream(url, System.IO.FileMode.Create, System.IO.FileAccess.Write);
+        System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Create, System.IO.FileAccess.Write);
         System.IO.BinaryWriter writer = new System.IO.BinaryWriter(fs);
 
         writer.Write(addUsefulCharList.Count);
@@ -228,19 +227,18 @@ public class UIDialoguePanel : MonoBehaviour
     
     void ReadEditorChar()
     {
-        string persistent = Application.persistentDataPath;
-        string url = System.IO.Path.Combine(persistent, "UsefulChar");
+        string path = System.IO.Path.Combine(Application.persistentDataPath, "UsefulChar");
 
-        if (System.IO.File.Exists(url))
+        if (System.IO.File.Exists(path))
         {
-            System.IO.FileStream fs = new System.IO.FileStream(url, System.IO.FileMode.Open);
+            System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open);
             System.IO.BinaryReader reader = new System.IO.BinaryReader(fs);
             
             // An empty file yields no phrases. A truncated file makes ReadString throw.
             if (reader.BaseStream.Length > 0)
             {
-                int num = reader.ReadInt32();
-                for (int i = 1; i < (num + 1); i++)
+                int count = reader.ReadInt32();
+                for (int i = 1; i < (count + 1); i++)
                 {
                     addUsefulCharList.Add(reader.ReadString());
                 }

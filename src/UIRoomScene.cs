@@ -167,12 +167,10 @@ public class UIRoomScene : AbsUIWindow
     /// role and state.
     /// </summary>
     public void StartRoom (Dictionary<PlayerEnum, PlayerIntroDTO> playerIntroDic) {
-        int pos = 0;
         foreach (KeyValuePair<PlayerEnum, PlayerIntroDTO> pair in playerIntroDic) {
             // Seats are found through PlayerIntroPosDic, not by the order of entries in the
             // dictionary.
             playerBeh.lists[playerBeh.PlayerIntroPosDic[pair.Key]].Show(pair.Value);
-            pos++;
         }
         
         if(RoomModule.Instance().AmIHost ()) {
@@ -297,9 +295,9 @@ public class UIRoomScene : AbsUIWindow
         }
     }
     
-    public void ShowChat(PlayerEnum playerIdx, string context) {
-        playerBeh.ShowChat(playerIdx, context);
-        dialoguePanel.ShowChat(playerIdx, RoomModule.Instance().CurPlayerIntroDTODict[playerIdx].NickName, context);
+    public void ShowChat(PlayerEnum playerIdx, string content) {
+        playerBeh.ShowChat(playerIdx, content);
+        dialoguePanel.ShowChat(playerIdx, RoomModule.Instance().CurPlayerIntroDTODict[playerIdx].NickName, content);
     }
     
     public void EnterFightScene() {

@@ -127,8 +127,8 @@ public class UISelectMapBeh : MonoBehaviour {
                 break;
             case MapType.Random:
 			// The int Range excludes the max, so any MapList entry can be picked.
-			int num = Random.Range(0,config.Config.Instance().GetFightingBattleConfig(fightid).MapList.Count);
-			RoomModule.Instance().mapID=config.Config.Instance().GetFightingBattleConfig(fightid).MapList[num];
+			int mapIdx = Random.Range(0,config.Config.Instance().GetFightingBattleConfig(fightid).MapList.Count);
+			RoomModule.Instance().mapID=config.Config.Instance().GetFightingBattleConfig(fightid).MapList[mapIdx];
                 break;
         }
     }

@@ -39,8 +39,8 @@ namespace zillionaire.module.enterRoom
 
         public UIButton[] btns;
 
-        private string roomModelAnima1 = "CreatRoom";
-        private string roomModelAnima2 = "CreatRoomMode";
+        private string entryAnima = "CreatRoom";
+        private string modeAnima = "CreatRoomMode";
 
         public override void OnAwake()
         {
@@ -91,7 +91,7 @@ namespace zillionaire.module.enterRoom
         {
             // The quick-start entry plays its outro animation, then is swapped for the quick-match
             // panel when that animation ends.
-            quickStart.animation.Play(roomModelAnima1);
+            quickStart.animation.Play(entryAnima);
             // The delay is the length of the create-room clip, not the quick-start one, so both
             // clips are expected to be the same length.
             Invoke("ActiveQuickModel", creatRoom.animation.clip.length);
@@ -114,7 +114,7 @@ namespace zillionaire.module.enterRoom
             quickStart.gameObject.SetActive(false);
             quickStart.transform.localScale = Vector3.one;
             quickFreekill.gameObject.SetActive(true);
-            quickFreekill.animation.Play(roomModelAnima2);
+            quickFreekill.animation.Play(modeAnima);
         }
        
         /// <summary>
@@ -124,7 +124,7 @@ namespace zillionaire.module.enterRoom
         {
             // Restores the quick-start entry and closes its mode panel so only one mode panel is
             // open at a time.
-            creatRoom.animation.Play(roomModelAnima1);
+            creatRoom.animation.Play(entryAnima);
             quickStart.SetActive(true);
             Invoke("ActiveCreatModel", creatRoom.animation.clip.length);
             quickStartMode.SetActive(false);
@@ -137,7 +137,7 @@ namespace zillionaire.module.enterRoom
             creatRoom.gameObject.SetActive(false);
             creatRoom.transform.localScale = Vector3.one;
             creatRoomMode.SetActive(true);
-            creatRoomMode.animation.Play(roomModelAnima2);
+            creatRoomMode.animation.Play(modeAnima);
         }
 
         /// <summary>
@@ -228,8 +228,8 @@ namespace zillionaire.module.enterRoom
         {
             // The prefab is loaded from Resources every call; each instance is added under the
             // given parent.
-            GameObject obj = Instantiate(Resources.Load(cloverAnimaPath)) as GameObject;
-            UICommon.AddParent(parent, obj);
+            GameObject cloverAnima = Instantiate(Resources.Load(cloverAnimaPath)) as GameObject;
+            UICommon.AddParent(parent, cloverAnima);
         }
 
         public void MapHelpClick()
@@ -475,8 +475,8 @@ namespace zillionaire.module.enterRoom
         {
             // The clover count shown is capped at 5, for example 8 clovers shows 5.
             bottomAdd.SetCloverNum(DataModule.Instance().MySelfDAO.Clover > 5 ? 5 : DataModule.Instance().MySelfDAO.Clover);
-            GameObject obj = Instantiate(Resources.Load(cloverAnimaPath)) as GameObject;
-            UICommon.AddParent(cloverAnimaParent, obj);
+            GameObject cloverAnima = Instantiate(Resources.Load(cloverAnimaPath)) as GameObject;
+            UICommon.AddParent(cloverAnimaParent, cloverAnima);
             // The one-second delay gives the clover animation time to play before the scene loads.
             Invoke("EnterFight", 1f);
         }

@@ -21,10 +21,10 @@ public class LoginRspHandler : IMessageHandler
 	{
 
 		ReceiverMessage m = (ReceiverMessage)Message;
-		protocol.LoginRsp p  = (protocol.LoginRsp)m.Base;
+		protocol.LoginRsp rsp = (protocol.LoginRsp)m.Base;
 			
 
-		switch (p.LoginStatus) {
+		switch (rsp.LoginStatus) {
 		case protocol.ResponseCode.OK :
 				
 				// Device details go to the server before the user data request, so they are sent

@@ -17,7 +17,7 @@ public class RoomEnterInvitationRoomHandle : IMessageHandler {
 		if(null != WindowManagerBeh.Instance())
 		{
            // The tip shows differently depending on whether the main screen is the current window.
-           bool isShowOnMain =  (null == WindowManagerBeh.Instance().GetCurrentUIWindow<UIMainScript>()) ? false : true;
+           bool isShowOnMain = null != WindowManagerBeh.Instance().GetCurrentUIWindow<UIMainScript>();
 		    switch(data.State)
 	       {
 		     case EnterFriendGameEnum.CREATER_QUIT_ROOM:

@@ -12,7 +12,7 @@ public class RoomReceiveInviteHandle : IMessageHandler {
 		if(null != WindowManagerBeh.Instance())
 		{
 			UIMainScript main = WindowManagerBeh.Instance().GetCurrentUIWindow<UIMainScript>();
-			bool isShowOnMain = (null == main) ?  false : true;
+			bool isShowOnMain = null != main;
 			// Off the main screen, tips are parented to the shared common UI.
 			Transform parent = isShowOnMain ? main.transform : WindowCommonUI.Instance().transform;
 			switch(data.State)

@@ -75,7 +75,7 @@ public class UIInviteFriendItem : MonoBehaviour
         
         if(dto != null) {
             SetStatus(DataModule.Instance().MyFriendDAO.OnlineFriendList.Contains(dto.UserId));
-            inviteBtn.gameObject.SetActive(roomPlayerBeh.InvitingDic.ContainsKey(dto)  ? false : true);
+            inviteBtn.gameObject.SetActive(!roomPlayerBeh.InvitingDic.ContainsKey(dto));
             inviting.SetActive(roomPlayerBeh.InvitingDic.ContainsKey(dto));
             // Resuming a pending invite starts the count and the cancel from the remaining time
             // stored in the dictionary.
@@ -118,7 +118,7 @@ public class UIInviteFriendItem : MonoBehaviour
         
         inviteBtnBGSprite.atlas = isOnline ? inviteBtnAtlas : inviteBtnGrayAtlas;
         inviteBtnLabel.text = isOnline ? Config.GetTranslateDescription("6010032") : Config.GetTranslateDescription("6010033");
-        inviteBtn.isEnabled = isOnline ? true : false;
+        inviteBtn.isEnabled = isOnline;
     }
     
     public void SetVSprite(bool isShow)

@@ -124,6 +124,10 @@ namespace GameServer
             catch (SocketException)
             {
             }
+            catch (InvalidOperationException)
+            {
+                // Stopped before this thread reached AcceptTcpClient.
+            }
         }
 
         private void Serve(NetworkStream stream)
